@@ -36,7 +36,7 @@ namespace WellaFen.RennoVik.UIShortcutTarget
         /// </summary>
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LnkTargetForm));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UrlTargetForm));
             this.btnCancelClose = new System.Windows.Forms.Button();
             this.backgroundWorker1 = new System.ComponentModel.BackgroundWorker();
             this.filePathControl1 = new WellaFen.RennoVik.Controls.FilePathControl();

@@ -1,0 +1,7 @@
+namespace WellaFen.RennoVik.Classes
+{
+    public enum CryptographyAlgo
+    {
+        AES
+    }
+}

@@ -1,0 +1,7 @@
+namespace WellaFen.RennoVik.Classes
+{
+    /// <summary>
+    /// Called by UserSettings.Save after the registry writes.
+    /// </summary>
+    delegate void UserSettingsSaveDelegate();
+}
