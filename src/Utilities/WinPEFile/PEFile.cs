@@ -186,7 +186,7 @@ namespace WellaFen.RennoVik.Utilities.WinPEFile
                                 throw new Exception("The Security data offset is pointing whitin PE sections.");
                             }
 
-                            if (dir.VirtualAddress + dir.Size < this.fileEndBlock.EndOffset)
+                            if (dir.VirtualAddress + dir.Size > this.fileEndBlock.EndOffset)
                             {
                                 throw new Exception("The Security data is incomplete due EOF.");
                             }
