@@ -91,6 +91,12 @@ namespace WellaFen.RennoVik.CommonForms
             set { customSymbol = value; }
         }
 
+        // Mono's AutoSize ignores MinimumSize and shrinks the form to a sliver; keep the width.
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            base.SetBoundsCore(x, y, Math.Max(width, MinimumSize.Width), height, specified);
+        }
+
         private void Beep()
         {
             // Question and Custom are not listed and make no beep.
