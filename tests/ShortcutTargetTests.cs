@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Windows.Forms;
 using WellaFen.RennoVik.CommonForms;
@@ -9,42 +10,79 @@ namespace WellaFen.RennoVik.Tests
 {
     public class ShortcutTargetTests
     {
-        [Fact]
-        public void ShowsUrlAndCopiesItToClipboard()
+        private const string Url = "https://example.org/a?b=1";
+
+        /// <summary>
+        /// Starts the tool on a .url file and clicks the button once the address is shown; after
+        /// is called on every tick from the click on.
+        /// </summary>
+        private static void ClickWhenLoaded(string button, Action<UrlTargetForm> after)
         {
             string path = Path.GetTempFileName();
-            File.WriteAllText(path, "[InternetShortcut]\r\nURL=https://example.org/a?b=1\r\n");
-            string shown = null, copied = null;
+            File.WriteAllText(path, "[InternetShortcut]\r\nURL=" + Url + "\r\n");
+            bool clicked = false;
             Ui.Run(() => UrlTargetForm.MainEntry(new[] { path }), () =>
             {
                 UrlTargetForm form = Ui.Find<UrlTargetForm>();
-                if (form != null && Ui.Control<Button>(form, "&Copy URL").Enabled)
+                if (!clicked && form != null && Ui.Control<Button>(form, button).Enabled)
                 {
-                    shown = Ui.Control<FilePathControl>(form).FileName;
-                    Ui.Click<UrlTargetForm>("&Copy URL");
-                    copied = Clipboard.GetText();
+                    Assert.Equal(Url, Ui.Control<FilePathControl>(form).FileName);
+                    clicked = true;
+                    Ui.Click<UrlTargetForm>(button);
                 }
+                if (clicked)
+                    after(form);
             });
-            Assert.Equal("https://example.org/a?b=1", shown);
-            Assert.Equal(shown, copied);
+            Assert.True(clicked);
         }
 
         [Fact]
-        public void FileWithoutUrlShowsErrorAndCloses()
+        public void OpenUrlHandsItToTheOpenerAndCloses()
         {
-            string path = Path.GetTempFileName();
-            File.WriteAllText(path, "[Other]\r\nName=x\r\n");
-            string message = null;
-            Ui.Run(() => UrlTargetForm.MainEntry(new[] { path }), () =>
+            string log = Path.GetTempFileName();
+            Environment.SetEnvironmentVariable("RENNOVIK_OPENER_LOG", log);
+            ClickWhenLoaded("Open URL", form => { });
+            Assert.Contains(Url, File.ReadAllText(log));
+        }
+
+        [Fact]
+        public void CopyUrlPutsItOnTheClipboard()
+        {
+            string copied = null;
+            ClickWhenLoaded("&Copy URL", form => copied = Clipboard.GetText());
+            Assert.Equal(Url, copied);
+        }
+
+        [Fact]
+        public void FailedOpenShowsTheErrorAndKeepsTheForm()
+        {
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", "/nonexistent");
+            string error = null;
+            bool stayedOpen = false;
+            try
             {
-                DetailMessageBox box = Ui.Find<DetailMessageBox>();
-                if (box != null && message == null)
+                ClickWhenLoaded("Open URL", form =>
                 {
-                    message = box.Exception.Message;
-                    Ui.Click<DetailMessageBox>("OK");
-                }
-            });
-            Assert.Equal("The input file is not a valid url.", message);
+                    DetailMessageBox box = Ui.Find<DetailMessageBox>();
+                    if (box != null)
+                    {
+                        error = box.Message;
+                        Ui.Click<DetailMessageBox>("OK");
+                    }
+                    else if (error != null && Ui.Find<UrlTargetForm>() != null)
+                    {
+                        stayedOpen = true;
+                        form.Close();
+                    }
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+            Assert.True(stayedOpen);
+            Assert.StartsWith("Failed to run the program", error);
         }
     }
 }

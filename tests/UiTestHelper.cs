@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -6,41 +7,40 @@ using System.Windows.Forms;
 namespace WellaFen.RennoVik.Tests
 {
     /// <summary>
-    /// Runs UI code on an STA thread and drives the windows it opens from a timer on that thread.
+    /// Runs UI code on one STA thread and drives the windows it opens from ticks posted to it.
     /// </summary>
     internal static class Ui
     {
         /// <summary>
-        /// Calls start (which may show modal dialogs); tick is called every 50 ms on the same
-        /// thread while start runs. Open forms are closed after the timeout.
+        /// Calls start (which may show modal dialogs) on the UI thread; tick is called every 50 ms
+        /// on that thread while start runs, from whatever message loop runs there (a modal
+        /// dialog's too). Open forms are closed after the timeout.
         /// </summary>
         public static void Run(Action start, Action tick, int timeoutMs = 15000)
         {
             Exception error = null;
-            Thread thread = new Thread(() =>
+            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+            using (ManualResetEvent done = new ManualResetEvent(false))
             {
-                // As Program.Main does: background workers report back on this thread.
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
-                using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+                Action onTick = () =>
                 {
-                    timer.Tick += (s, e) =>
+                    if (done.SafeWaitHandle.IsClosed || done.WaitOne(0))
+                        return;
+                    try
                     {
-                        try
-                        {
-                            if (DateTime.Now > end)
-                                throw new TimeoutException("UI test timed out.");
-                            tick();
-                        }
-                        catch (Exception ex)
-                        {
-                            error = error ?? ex;
-                            timer.Stop();
-                            foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToArray())
-                                f.Close();
-                        }
-                    };
-                    timer.Start();
+                        if (error != null || DateTime.Now > end)
+                            throw error ?? new TimeoutException("UI test timed out.");
+                        tick();
+                    }
+                    catch (Exception ex)
+                    {
+                        error = error ?? ex;
+                        foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToArray())
+                            f.Close();
+                    }
+                };
+                work.Add(() =>
+                {
                     try
                     {
                         start();
@@ -49,13 +49,70 @@ namespace WellaFen.RennoVik.Tests
                     {
                         error = error ?? ex;
                     }
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                    done.Set();
+                });
+                while (!done.WaitOne(50))
+                    invoker.BeginInvoke(onTick);
+            }
             if (error != null)
                 throw new Exception("UI run failed: " + error.Message, error);
+        }
+
+        private static Control invoker;
+        private static readonly BlockingCollection<Action> work = StartUiThread(out invoker);
+
+        /// <summary>
+        /// All UI work runs on one thread. Mono's WindowsFormsSynchronizationContext posts to the
+        /// thread that first made a control, which may be another test's, so this thread posts
+        /// through a control of its own.
+        /// </summary>
+        private static BlockingCollection<Action> StartUiThread(out Control threadInvoker)
+        {
+            BlockingCollection<Action> queue = new BlockingCollection<Action>();
+            Control control = null;
+            using (ManualResetEvent ready = new ManualResetEvent(false))
+            {
+                Thread thread = new Thread(() =>
+                {
+                    control = new Control();
+                    control.CreateControl();
+                    SynchronizationContext.SetSynchronizationContext(new ControlContext(control));
+                    ready.Set();
+                    foreach (Action action in queue.GetConsumingEnumerable())
+                        action();
+                });
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.IsBackground = true;
+                thread.Start();
+                ready.WaitOne();
+            }
+            threadInvoker = control;
+            return queue;
+        }
+
+        private class ControlContext : SynchronizationContext
+        {
+            private readonly Control invoker;
+
+            public ControlContext(Control invoker)
+            {
+                this.invoker = invoker;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                invoker.BeginInvoke(d, state);
+            }
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                invoker.Invoke(d, state);
+            }
+
+            public override SynchronizationContext CreateCopy()
+            {
+                return this;
+            }
         }
 
         /// <summary>

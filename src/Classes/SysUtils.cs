@@ -35,6 +35,13 @@ namespace WellaFen.RennoVik.Classes
                 proc.StartInfo.FileName = fileName;
                 proc.StartInfo.Arguments = args;
                 proc.StartInfo.UseShellExecute = true;
+                // Mono's shell execute starts programs only; there URLs go to the desktop's opener.
+                string protocol;
+                if (Environment.OSVersion.Platform == PlatformID.Unix && IsUrl(fileName, out protocol))
+                {
+                    proc.StartInfo.FileName = "xdg-open";
+                    proc.StartInfo.Arguments = "\"" + fileName + "\" " + args;
+                }
                 try
                 {
                     proc.Start();
