@@ -1,0 +1,9 @@
+namespace WellaFen.RennoVik.UIBatchRename
+{
+    internal enum ChangeCaseMode
+    {
+        Upper,
+        Lower,
+        Title
+    }
+}
