@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using WellaFen.RennoVik.Classes;
+using WellaFen.RennoVik.CommonForms;
 using WellaFen.RennoVik.Utilities;
 
 namespace WellaFen.RennoVik
@@ -31,6 +32,7 @@ namespace WellaFen.RennoVik
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            UpdateForm.VerifyUpdates();
 
             Action<string[]> mainEntry;
             if (args.Length == 0 || !tools.TryGetValue(args[0], out mainEntry))

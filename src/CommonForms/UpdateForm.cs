@@ -16,7 +16,7 @@ using System.Windows.Forms;
 
 using WellaFen.RennoVik.Classes;
 using WellaFen.RennoVik.Utilities;
-using WellaFen.RennoVik.Utilities.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using System.Text.RegularExpressions;
 
 namespace WellaFen.RennoVik.CommonForms
@@ -664,7 +664,7 @@ namespace WellaFen.RennoVik.CommonForms
 				}
 				Close();
 			}
-			else if (e.Cancelled)
+			else
 			{
 				Close();
 			}

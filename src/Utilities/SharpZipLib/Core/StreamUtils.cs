@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using ICSharpCode.SharpZipLib.Core;
 namespace WellaFen.RennoVik.Utilities.SharpZipLib.Core
 {
     /// <summary>

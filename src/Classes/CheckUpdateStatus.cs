@@ -1,0 +1,12 @@
+namespace WellaFen.RennoVik.Classes
+{
+    /// <summary>
+    /// Outcome of the web update check.
+    /// </summary>
+    public enum CheckUpdateStatus
+    {
+        NeedUpdate,
+        UpToDate,
+        Error
+    }
+}
