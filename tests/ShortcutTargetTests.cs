@@ -42,6 +42,8 @@ namespace WellaFen.RennoVik.Tests
             string log = Path.GetTempFileName();
             Environment.SetEnvironmentVariable("RENNOVIK_OPENER_LOG", log);
             ClickWhenLoaded("Open URL", form => { });
+            for (int i = 0; i < 100 && new FileInfo(log).Length == 0; i++)
+                System.Threading.Thread.Sleep(50);
             Assert.Contains(Url, File.ReadAllText(log));
         }
 

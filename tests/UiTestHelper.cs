@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -62,9 +63,9 @@ namespace WellaFen.RennoVik.Tests
         private static readonly BlockingCollection<Action> work = StartUiThread(out invoker);
 
         /// <summary>
-        /// All UI work runs on one thread. Mono's WindowsFormsSynchronizationContext posts to the
-        /// thread that first made a control, which may be another test's, so this thread posts
-        /// through a control of its own.
+        /// All UI work runs on one thread. Mono's WindowsFormsSynchronizationContext posts through
+        /// one static control made on the thread that first made a control, which may be another
+        /// test's: point it at a control of this thread.
         /// </summary>
         private static BlockingCollection<Action> StartUiThread(out Control threadInvoker)
         {
@@ -76,7 +77,10 @@ namespace WellaFen.RennoVik.Tests
                 {
                     control = new Control();
                     control.CreateControl();
-                    SynchronizationContext.SetSynchronizationContext(new ControlContext(control));
+                    FieldInfo field = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static);
+                    if (field != null)
+                        field.SetValue(null, control);
+                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                     ready.Set();
                     foreach (Action action in queue.GetConsumingEnumerable())
                         action();
@@ -88,31 +92,6 @@ namespace WellaFen.RennoVik.Tests
             }
             threadInvoker = control;
             return queue;
-        }
-
-        private class ControlContext : SynchronizationContext
-        {
-            private readonly Control invoker;
-
-            public ControlContext(Control invoker)
-            {
-                this.invoker = invoker;
-            }
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                invoker.BeginInvoke(d, state);
-            }
-
-            public override void Send(SendOrPostCallback d, object state)
-            {
-                invoker.Invoke(d, state);
-            }
-
-            public override SynchronizationContext CreateCopy()
-            {
-                return this;
-            }
         }
 
         /// <summary>

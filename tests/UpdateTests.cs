@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -12,15 +11,6 @@ using Xunit;
 
 namespace WellaFen.RennoVik.Tests
 {
-    /// <summary>
-    /// Mono's WinForms does not bear UI tests on two threads at once: these run alone.
-    /// </summary>
-    [CollectionDefinition("Update", DisableParallelization = true)]
-    public class UpdateCollection
-    {
-    }
-
-    [Collection("Update")]
     public class UpdateTests
     {
         private const string Key = @"HKEY_CURRENT_USER\Software\WellaFen\RennoVik";
@@ -41,7 +31,7 @@ namespace WellaFen.RennoVik.Tests
                     string newVersion = null;
                     // The plain form stands for the tool's window that MainEntry would show.
                     Form tool = new Form();
-                    Ui.Run(() => { UseThisThreadForSync(); UpdateForm.VerifyUpdates(); Application.Run(tool); }, () =>
+                    Ui.Run(() => { UpdateForm.VerifyUpdates(); Application.Run(tool); }, () =>
                     {
                         UpdateForm form = Ui.Find<UpdateForm>();
                         if (form != null && newVersion == null)
@@ -92,21 +82,6 @@ namespace WellaFen.RennoVik.Tests
                 Assert.Equal(enabled, result);
                 Assert.Equal(kept, Program.UserSettings.EnableAutoUpdates);
             });
-        }
-
-        /// <summary>
-        /// Mono keeps one marshaling control for every WindowsFormsSynchronizationContext, made on
-        /// the thread that first created one (an earlier, ended test thread): make it anew here so
-        /// Send and Post reach this thread, as they reach the one UI thread of the program.
-        /// </summary>
-        private static void UseThisThreadForSync()
-        {
-            FieldInfo field = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static);
-            if (field != null)
-            {
-                Control control = new Control();
-                field.SetValue(null, control.Handle == IntPtr.Zero ? null : control);
-            }
         }
 
         /// <summary>
