@@ -17,6 +17,7 @@ namespace WellaFen.RennoVik
         /// </summary>
         private static readonly Dictionary<string, Action<string[]>> tools = new Dictionary<string, Action<string[]>>(StringComparer.OrdinalIgnoreCase)
         {
+            { "PackToFolder", UIPackToFolder.PackToFolderForm.MainEntry },
             { "ShortcutTarget", UIShortcutTarget.UrlTargetForm.MainEntry },
         };
 
