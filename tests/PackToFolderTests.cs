@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using WellaFen.RennoVik.Classes;
 using WellaFen.RennoVik.CommonForms;
@@ -32,39 +31,18 @@ namespace WellaFen.RennoVik.Tests
         }
 
         /// <summary>
-        /// Mono's WindowsFormsSynchronizationContext posts through one static control made on the
-        /// first UI thread of the process, so the worker's reports of a later Ui.Run thread would
-        /// never arrive; point it at a control of this thread (no such field on .NET).
-        /// </summary>
-        private static void PostToThisThread()
-        {
-            FieldInfo field = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static);
-            if (field != null)
-            {
-                Control control = new Control();
-                control.CreateControl();
-                field.SetValue(null, control);
-            }
-        }
-
-        /// <summary>
         /// Runs the tool on the paths, enters the folder name and answers the dialogs through answer.
         /// </summary>
         private static void Pack(string[] paths, string name, Action answer = null)
         {
-            Ui.Run(() =>
-            {
-                PostToThisThread();
-                PackToFolderForm.MainEntry(paths);
-            }, () =>
+            Ui.Run(() => PackToFolderForm.MainEntry(paths), () =>
             {
                 PackToFolderForm form = Ui.Find<PackToFolderForm>();
                 TextBox txtName = form == null ? null : Ui.Control<TextBox>(form);
                 if (txtName != null && txtName.Text == "")
                 {
                     txtName.Text = name;
-                    // Posted: a dialog opened inside the tick would stop Mono's timer.
-                    form.BeginInvoke((Action)(() => Ui.Click<PackToFolderForm>("Continue")));
+                    Ui.Click<PackToFolderForm>("Continue");
                 }
                 else if (answer != null)
                 {
