@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using WellaFen.RennoVik.Classes;
 using WellaFen.RennoVik.Utilities;
+using Win32 = WellaFen.RennoVik.Utilities.Win32;
 
 namespace WellaFen.RennoVik.Controls
 {
@@ -48,8 +49,8 @@ namespace WellaFen.RennoVik.Controls
             // Indexes 4 and 5 follow the order in which items are added in the static constructor.
             // Inserting an item before them shifts these indexes and the switch cases below. Both
             // viewers also need a configured external editor path.
-            contextMenu.Items[4].Enabled = !string.IsNullOrEmpty(Program.UserSettings.ExternTextEditor);
-            contextMenu.Items[5].Enabled = !string.IsNullOrEmpty(Program.UserSettings.ExternHexEditor);
+            contextMenu.Items[4].Enabled = hasSelectedItem && !string.IsNullOrEmpty(Program.UserSettings.ExternTextEditor);
+            contextMenu.Items[5].Enabled = hasSelectedItem && !string.IsNullOrEmpty(Program.UserSettings.ExternHexEditor);
             contextMenu.Renderer = new WindowsVistaRenderer();
         }
 

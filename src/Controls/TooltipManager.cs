@@ -34,8 +34,8 @@ namespace WellaFen.RennoVik.Controls
         private static void SubClass()
         {
             // Subclassing happens only once. The window handle is taken from ToolTip's non-public
-            // Handle property through reflection.
-            if (oldWndProc == IntPtr.Zero)
+            // Handle property through reflection; Mono's ToolTip has none, so there it is skipped.
+            if (oldWndProc == IntPtr.Zero && typeof(System.Windows.Forms.ToolTip).GetProperty("Handle", BindingFlags.NonPublic | BindingFlags.Instance) != null)
             {
                 IntPtr hWndToolTip = (IntPtr)typeof(System.Windows.Forms.ToolTip).InvokeMember("Handle", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.GetProperty, null, toolTipControl, null);
                 // The delegate is kept in a static field so the garbage collector does not reclaim

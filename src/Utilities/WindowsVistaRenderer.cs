@@ -318,6 +318,8 @@ namespace WellaFen.RennoVik.Utilities
         {
             if(enabled == false)
             {
+                // Mono's drop-down menus do not paint their BackColor before the renderer runs.
+                e.Graphics.Clear(e.ToolStrip.BackColor);
                 return;
             }
 
