@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using WellaFen.RennoVik.Classes;
 using WellaFen.RennoVik.UIChecksum;
 using Xunit;
@@ -38,6 +39,18 @@ namespace WellaFen.RennoVik.Tests
             settings.ExternTextEditor = text;
             settings.ExternHexEditor = hex;
             settings.Save();
+        }
+
+        /// <summary>
+        /// Removes the values again, so the config file's settings apply.
+        /// </summary>
+        private static void ClearViewers()
+        {
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\WellaFen\RennoVik", true))
+            {
+                key.DeleteValue("ExternTextEditor", false);
+                key.DeleteValue("ExternHexEditor", false);
+            }
         }
 
         /// <summary>
@@ -100,7 +113,7 @@ namespace WellaFen.RennoVik.Tests
             }
             finally
             {
-                SetViewers("", "");
+                ClearViewers();
             }
             Assert.All(unselected, Assert.False);
             Assert.Equal(new[] { true, true, true, true, true, false, true }, selected);
@@ -124,7 +137,7 @@ namespace WellaFen.RennoVik.Tests
             }
             finally
             {
-                SetViewers("", "");
+                ClearViewers();
             }
             for (int i = 0; i < 100 && (!File.Exists(viewer + ".log") || File.ReadAllLines(viewer + ".log").Length < 2); i++)
                 System.Threading.Thread.Sleep(50);
