@@ -22,6 +22,7 @@ namespace WellaFen.RennoVik
             { "ShortcutTarget", UIShortcutTarget.UrlTargetForm.MainEntry },
             { "BatchRename", UIBatchRename.BatchRenameForm.MainEntry },
             { "TextFX", UITextFX.TextFXEntry.MainEntry },
+            { "Checksum", UIChecksum.ChecksumForm.MainEntry },
         };
 
         /// <summary>
