@@ -17,7 +17,7 @@ namespace WellaFen.RennoVik.Utilities
             uint promedio = 0;
             for (i = 0; i < use.Height; i++)
             {
-                for (j = 0; j < use.Width - 1; j++)
+                for (j = 0; j < use.Width; j++)
                 {
                     Color pixel = use.GetPixel(i, j);
                     promedio += Convert.ToUInt32(pixel.R);
@@ -55,7 +55,7 @@ namespace WellaFen.RennoVik.Utilities
             }
 
             int i2 = 5;
-            int TAMW = 25;
+            int TAMW = 100;
             // Starting at 5 and stopping 5 short of each edge keeps the window indices (i-5 to
             // i+4, j-5 to j+4) inside the image. The 5-pixel border is never written and stays
             // transparent black.
