@@ -24,6 +24,7 @@ namespace WellaFen.RennoVik
             { "TextFX", UITextFX.TextFXEntry.MainEntry },
             { "Checksum", UIChecksum.ChecksumForm.MainEntry },
             { "PathOperation", UIPathOperation.PathOperationForm.MainEntry },
+            { "PngiPhone", UIPngiPhone.PngiPhoneForm.MainEntry },
         };
 
         /// <summary>
