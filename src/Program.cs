@@ -23,6 +23,7 @@ namespace WellaFen.RennoVik
             { "BatchRename", UIBatchRename.BatchRenameForm.MainEntry },
             { "TextFX", UITextFX.TextFXEntry.MainEntry },
             { "Checksum", UIChecksum.ChecksumForm.MainEntry },
+            { "SearchReplace", UISearchReplace.SearchForm.MainEntry },
         };
 
         /// <summary>
