@@ -25,6 +25,7 @@ namespace WellaFen.RennoVik
             { "Checksum", UIChecksum.ChecksumForm.MainEntry },
             { "PathOperation", UIPathOperation.PathOperationForm.MainEntry },
             { "PngiPhone", UIPngiPhone.PngiPhoneForm.MainEntry },
+            { "SearchReplace", UISearchReplace.SearchForm.MainEntry },
         };
 
         /// <summary>
