@@ -18,6 +18,7 @@ namespace WellaFen.RennoVik
         private static readonly Dictionary<string, Action<string[]>> tools = new Dictionary<string, Action<string[]>>(StringComparer.OrdinalIgnoreCase)
         {
             { "ShortcutTarget", UIShortcutTarget.UrlTargetForm.MainEntry },
+            { "HexEdit", UIHexEdit.HexEditForm.MainEntry },
         };
 
         /// <summary>

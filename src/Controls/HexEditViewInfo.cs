@@ -982,7 +982,7 @@ namespace WellaFen.RennoVik.Controls
                     info.PartialRow = dataSource.RecordCount - 1;
                     info.Row = info.PartialRow;
                 }
-                else if ((bottomLimit >= partialVisibleRows.Bottom) && (dataSource.RecordCount > 1))
+                else if ((bottomLimit > partialVisibleRows.Bottom) && (dataSource.RecordCount > 1))
                 {
                     info.Row = info.PartialRow - 1;
                 }
