@@ -26,6 +26,7 @@ namespace WellaFen.RennoVik
             { "PathOperation", UIPathOperation.PathOperationForm.MainEntry },
             { "PngiPhone", UIPngiPhone.PngiPhoneForm.MainEntry },
             { "SearchReplace", UISearchReplace.SearchForm.MainEntry },
+            { "HexEdit", UIHexEdit.HexEditForm.MainEntry },
         };
 
         /// <summary>

@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+using WellaFen.RennoVik.UIHexEdit;
 using WellaFen.RennoVik.Utilities;
 
 namespace WellaFen.RennoVik.Classes
@@ -25,10 +27,17 @@ namespace WellaFen.RennoVik.Classes
             SysUtils.ShellExec(null, Program.UserSettings.ExternHexEditor, "\"" + path + "\"");
         }
 
-        // Until the hex viewer lands: it replaces this method.
-        public static void OpenInternalHexViewer(System.Windows.Forms.IWin32Window owner, string path, int offset, int length)
+        /// <summary>
+        /// Shows the file in the internal hex viewer with length bytes from offset selected.
+        /// </summary>
+        public static void OpenInternalHexViewer(IWin32Window owner, string path, int offset, int length)
         {
-            UIMessages.ShowWarning("Internal hex viewer: " + path);
+            using (HexEditForm form = new HexEditForm())
+            {
+                form.OpenFile(path);
+                form.CurrentHexEdit.Select(offset, length);
+                form.ShowDialog(owner);
+            }
         }
     }
 }
