@@ -23,6 +23,10 @@ namespace WellaFen.RennoVik
             { "BatchRename", UIBatchRename.BatchRenameForm.MainEntry },
             { "TextFX", UITextFX.TextFXEntry.MainEntry },
             { "Checksum", UIChecksum.ChecksumForm.MainEntry },
+            { "PathOperation", UIPathOperation.PathOperationForm.MainEntry },
+            { "PngiPhone", UIPngiPhone.PngiPhoneForm.MainEntry },
+            { "SearchReplace", UISearchReplace.SearchForm.MainEntry },
+            { "HexEdit", UIHexEdit.HexEditForm.MainEntry },
         };
 
         /// <summary>
