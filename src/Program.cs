@@ -18,6 +18,8 @@ namespace WellaFen.RennoVik
         private static readonly Dictionary<string, Action<string[]>> tools = new Dictionary<string, Action<string[]>>(StringComparer.OrdinalIgnoreCase)
         {
             { "ShortcutTarget", UIShortcutTarget.UrlTargetForm.MainEntry },
+            { "VirtualDrive", UIVirtualDrive.VirtualDriveForm.MainEntry },
+            { "RunWithArguments", UIRunWithArguments.RunWithArgumentsForm.MainEntry },
         };
 
         /// <summary>

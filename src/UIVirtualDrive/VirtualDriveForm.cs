@@ -9,6 +9,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using WinPoint = System.Drawing.Point;
+using Win32 = WellaFen.RennoVik.Utilities.Win32;
 namespace WellaFen.RennoVik.UIVirtualDrive
 {
     [ToolboxItem(false)]
@@ -37,8 +38,11 @@ namespace WellaFen.RennoVik.UIVirtualDrive
         {
             string realPath;
             StringBuilder sb = new StringBuilder(250);
+            // Mono on Linux finds no root in "Z:\a", so the drive part is then taken as written.
+            string root = Path.GetPathRoot(path);
+            if (root.Length == 0 && path.IndexOf(@":\") == 1) root = path.Substring(0, 3);
             // "Z:\" becomes "Z:", the form QueryDosDevice expects.
-            string rootPath = Path.GetPathRoot(path).Replace("\\", "");
+            string rootPath = root.Replace("\\", "");
             // A drive mapped by MountDrive reports "\??\<folder>", while an ordinary drive reports
             // a device path without that prefix and is returned unchanged.
             if (Win32.Kernel32.QueryDosDevice(rootPath, sb, 250) > 0 && sb.ToString().Contains(@"\??\"))
@@ -46,7 +50,7 @@ namespace WellaFen.RennoVik.UIVirtualDrive
                 // The four characters of "\??\" are removed. Z: mapped to "\??\C:\Data" turns
                 // "Z:\a\b.txt" into "C:\Data\a\b.txt".
                 string realRoot = sb.ToString().Remove(0, 4);
-                realPath = Path.Combine(realRoot, path.Replace(Path.GetPathRoot(path), ""));
+                realPath = Path.Combine(realRoot, path.Replace(root, ""));
             }
             else realPath = path;
 

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using WellaFen.RennoVik.CommonForms;
+using WellaFen.RennoVik.UIVirtualDrive;
+using Xunit;
+
+namespace WellaFen.RennoVik.Tests
+{
+    public class VirtualDriveTests
+    {
+        // Where the stand-in keeps its mappings.
+        private static readonly string DosDevices = Environment.GetEnvironmentVariable("RENNOVIK_DOSDEVICES") ?? "/tmp/rennovik-dosdevices";
+
+        [Fact]
+        public void MapsFolderToChosenLetter()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            Ui.Run(() => VirtualDriveForm.MainEntry(new[] { folder }), () =>
+            {
+                VirtualDriveForm form = Ui.Find<VirtualDriveForm>();
+                if (form != null && form.Visible)
+                {
+                    Ui.Control<ComboBox>(form).SelectedItem = 'Y';
+                    Ui.Click<VirtualDriveForm>("OK");
+                }
+            });
+            Assert.Equal(Path.Combine(folder, "a.txt"), VirtualDriveForm.GetRealPath(@"Y:\a.txt"));
+        }
+
+        [Fact]
+        public void FailedMappingShowsErrorAndKeepsDialogOpen()
+        {
+            // A folder in the link's place makes the mapping fail.
+            string blocker = Path.Combine(DosDevices, "X:");
+            Directory.CreateDirectory(Path.Combine(blocker, "keep"));
+            string message = null;
+            bool openAfterError = false;
+            try
+            {
+                Ui.Run(() => VirtualDriveForm.MainEntry(new[] { "/tmp" }), () =>
+                {
+                    VirtualDriveForm form = Ui.Find<VirtualDriveForm>();
+                    DetailMessageBox box = Ui.Find<DetailMessageBox>();
+                    if (box != null)
+                    {
+                        message = box.Message;
+                        Ui.Click<DetailMessageBox>("OK");
+                    }
+                    else if (message != null)
+                    {
+                        openAfterError = form != null && form.Visible;
+                        Ui.Click<VirtualDriveForm>("Cancel");
+                    }
+                    else if (form != null && form.Visible)
+                    {
+                        Ui.Control<ComboBox>(form).SelectedItem = 'X';
+                        Ui.Click<VirtualDriveForm>("OK");
+                    }
+                });
+            }
+            finally
+            {
+                Directory.Delete(blocker, true);
+            }
+            Assert.Equal("Unable to mount drive X: to path \\??\\/tmp.\r\nDetails: " + new System.ComponentModel.Win32Exception(5).Message, message);
+            Assert.True(openAfterError);
+            Assert.Throws<ApplicationException>(() => VirtualDriveForm.GetVolumeName("/tmp/no-such-mount-point"));
+        }
+    }
+}
