@@ -13,12 +13,13 @@ namespace WellaFen.RennoVik.Tests
     public class RunWithArgumentsTests
     {
         /// <summary>
-        /// Starts the tool on path; fill (if given) types arguments and presses OK, else the history
-        /// offered is read and the dialog cancelled. Returns the first message box's text.
+        /// Starts the tool on paths; with args given they are typed and OK pressed, else Cancel.
+        /// Gives the first message box's text and the arguments offered when the dialog opened.
         /// </summary>
         private static string RunTool(string[] paths, string args, out string offered)
         {
             string message = null, shown = null;
+            bool pressed = false;
             Ui.Run(() => RunWithArgumentsForm.MainEntry(paths), () =>
             {
                 DetailMessageBox box = Ui.Find<DetailMessageBox>();
@@ -28,18 +29,18 @@ namespace WellaFen.RennoVik.Tests
                     message = message ?? box.Message;
                     Ui.Click<DetailMessageBox>("OK");
                 }
-                else if (form != null && form.Visible)
+                else if (form != null && form.Visible && !pressed)
                 {
                     ComboBox cmb = Ui.Control<ComboBox>(form);
                     shown = cmb.Text;
-                    if (args != null && message == null)
-                    {
+                    if (args != null)
                         cmb.Text = args;
-                        Ui.Click<RunWithArgumentsForm>("OK");
-                    }
-                    else
-                        Ui.Click<RunWithArgumentsForm>("Cancel");
+                    pressed = true;
+                    // Pressed after the tick returns: a dialog opened inside a tick stops the ticks.
+                    form.BeginInvoke((Action)(() => Ui.Click<RunWithArgumentsForm>(args != null ? "OK" : "Cancel")));
                 }
+                else if (form != null && form.Visible && message != null)
+                    Ui.Click<RunWithArgumentsForm>("Cancel");
             });
             offered = shown;
             return message;
@@ -56,7 +57,7 @@ namespace WellaFen.RennoVik.Tests
             string offered;
 
             Assert.Null(RunTool(new[] { script }, "one two", out offered));
-            for (int i = 0; i < 100 && !File.Exists(output); i++)
+            for (int i = 0; i < 100 && !(File.Exists(output) && new FileInfo(output).Length > 0); i++)
                 Thread.Sleep(50);
             Assert.Equal("one two\n", File.ReadAllText(output));
 

@@ -35,7 +35,7 @@ namespace WellaFen.RennoVik.Tests
             string blocker = Path.Combine(DosDevices, "X:");
             Directory.CreateDirectory(Path.Combine(blocker, "keep"));
             string message = null;
-            bool openAfterError = false;
+            bool openAfterError = false, pressed = false;
             try
             {
                 Ui.Run(() => VirtualDriveForm.MainEntry(new[] { "/tmp" }), () =>
@@ -52,10 +52,12 @@ namespace WellaFen.RennoVik.Tests
                         openAfterError = form != null && form.Visible;
                         Ui.Click<VirtualDriveForm>("Cancel");
                     }
-                    else if (form != null && form.Visible)
+                    else if (form != null && form.Visible && !pressed)
                     {
                         Ui.Control<ComboBox>(form).SelectedItem = 'X';
-                        Ui.Click<VirtualDriveForm>("OK");
+                        pressed = true;
+                        // Pressed after the tick returns: a dialog opened inside a tick stops the ticks.
+                        form.BeginInvoke((Action)(() => Ui.Click<VirtualDriveForm>("OK")));
                     }
                 });
             }
