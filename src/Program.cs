@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using WellaFen.RennoVik.Classes;
+using WellaFen.RennoVik.CommonForms;
 using WellaFen.RennoVik.Utilities;
 
 namespace WellaFen.RennoVik
@@ -17,9 +18,17 @@ namespace WellaFen.RennoVik
         /// </summary>
         private static readonly Dictionary<string, Action<string[]>> tools = new Dictionary<string, Action<string[]>>(StringComparer.OrdinalIgnoreCase)
         {
+            { "PackToFolder", UIPackToFolder.PackToFolderForm.MainEntry },
             { "ShortcutTarget", UIShortcutTarget.UrlTargetForm.MainEntry },
             { "VirtualDrive", UIVirtualDrive.VirtualDriveForm.MainEntry },
             { "RunWithArguments", UIRunWithArguments.RunWithArgumentsForm.MainEntry },
+            { "BatchRename", UIBatchRename.BatchRenameForm.MainEntry },
+            { "TextFX", UITextFX.TextFXEntry.MainEntry },
+            { "Checksum", UIChecksum.ChecksumForm.MainEntry },
+            { "PathOperation", UIPathOperation.PathOperationForm.MainEntry },
+            { "PngiPhone", UIPngiPhone.PngiPhoneForm.MainEntry },
+            { "SearchReplace", UISearchReplace.SearchForm.MainEntry },
+            { "HexEdit", UIHexEdit.HexEditForm.MainEntry },
         };
 
         /// <summary>
@@ -33,6 +42,7 @@ namespace WellaFen.RennoVik
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            UpdateForm.VerifyUpdates();
 
             Action<string[]> mainEntry;
             if (args.Length == 0 || !tools.TryGetValue(args[0], out mainEntry))
