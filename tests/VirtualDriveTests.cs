@@ -16,13 +16,16 @@ namespace WellaFen.RennoVik.Tests
         public void MapsFolderToChosenLetter()
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            bool pressed = false;
             Ui.Run(() => VirtualDriveForm.MainEntry(new[] { folder }), () =>
             {
                 VirtualDriveForm form = Ui.Find<VirtualDriveForm>();
-                if (form != null && form.Visible)
+                if (form != null && form.Visible && !pressed)
                 {
                     Ui.Control<ComboBox>(form).SelectedItem = 'Y';
-                    Ui.Click<VirtualDriveForm>("OK");
+                    pressed = true;
+                    // Pressed after the tick returns, so an error dialog cannot stop the ticks.
+                    form.BeginInvoke((Action)(() => Ui.Click<VirtualDriveForm>("OK")));
                 }
             });
             Assert.Equal(Path.Combine(folder, "a.txt"), VirtualDriveForm.GetRealPath(@"Y:\a.txt"));
