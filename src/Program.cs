@@ -20,6 +20,8 @@ namespace WellaFen.RennoVik
         {
             { "PackToFolder", UIPackToFolder.PackToFolderForm.MainEntry },
             { "ShortcutTarget", UIShortcutTarget.UrlTargetForm.MainEntry },
+            { "VirtualDrive", UIVirtualDrive.VirtualDriveForm.MainEntry },
+            { "RunWithArguments", UIRunWithArguments.RunWithArgumentsForm.MainEntry },
             { "BatchRename", UIBatchRename.BatchRenameForm.MainEntry },
             { "TextFX", UITextFX.TextFXEntry.MainEntry },
             { "Checksum", UIChecksum.ChecksumForm.MainEntry },
