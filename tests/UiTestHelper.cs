@@ -20,12 +20,14 @@ namespace WellaFen.RennoVik.Tests
         public static void Run(Action start, Action tick, int timeoutMs = 15000)
         {
             Exception error = null;
+            bool finished = false;
             DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
             using (ManualResetEvent done = new ManualResetEvent(false))
             {
                 Action onTick = () =>
                 {
-                    if (done.SafeWaitHandle.IsClosed || done.WaitOne(0))
+                    // Ticks still queued when start has returned belong to no run.
+                    if (finished)
                         return;
                     try
                     {
@@ -50,6 +52,7 @@ namespace WellaFen.RennoVik.Tests
                     {
                         error = error ?? ex;
                     }
+                    finished = true;
                     done.Set();
                 });
                 while (!done.WaitOne(50))
