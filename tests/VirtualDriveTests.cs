@@ -38,7 +38,8 @@ namespace WellaFen.RennoVik.Tests
             string blocker = Path.Combine(DosDevices, "X:");
             Directory.CreateDirectory(Path.Combine(blocker, "keep"));
             string message = null;
-            bool openAfterError = false, pressed = false;
+            bool? openAfterError = null;
+            VirtualDriveForm dialog = null;
             try
             {
                 Ui.Run(() => VirtualDriveForm.MainEntry(new[] { "/tmp" }), () =>
@@ -52,13 +53,15 @@ namespace WellaFen.RennoVik.Tests
                     }
                     else if (message != null)
                     {
-                        openAfterError = form != null && form.Visible;
+                        // Recorded once: later ticks, while MainEntry returns, see the dialog closed by Cancel.
+                        if (openAfterError == null)
+                            openAfterError = form != null && form.Visible;
                         Ui.Click<VirtualDriveForm>("Cancel");
                     }
-                    else if (form != null && form.Visible && !pressed)
+                    else if (form != null && form.Visible && dialog == null)
                     {
                         Ui.Control<ComboBox>(form).SelectedItem = 'X';
-                        pressed = true;
+                        dialog = form;
                         // Pressed after the tick returns: a dialog opened inside a tick stops the ticks.
                         form.BeginInvoke((Action)(() => Ui.Click<VirtualDriveForm>("OK")));
                     }
@@ -70,6 +73,8 @@ namespace WellaFen.RennoVik.Tests
             }
             Assert.Equal("Unable to mount drive X: to path \\??\\/tmp.\r\nDetails: " + new System.ComponentModel.Win32Exception(5).Message, message);
             Assert.True(openAfterError);
+            // A tick may see the dialog before the OK handler returns: only Cancel may close it.
+            Assert.Equal(DialogResult.Cancel, dialog.DialogResult);
             Assert.Throws<ApplicationException>(() => VirtualDriveForm.GetVolumeName("/tmp/no-such-mount-point"));
         }
     }
