@@ -22,11 +22,7 @@ namespace WellaFen.RennoVik.Tests
             File.Delete(ran);
             using (Site site = new Site("9.0.0.0"))
             {
-                WithSettings(new Dictionary<string, object>
-                {
-                    { "EnableAutoUpdates", "Yes" }, { "LastCheckUpdate", null }, { "UseProxy", "True" },
-                    { "ProxyServer", "127.0.0.1" }, { "ProxyPort", (int)site.Port }, { "ProxyTimeout", 10 },
-                }, () =>
+                WithSettings(CheckDueThrough(site), () =>
                 {
                     string newVersion = null;
                     // The plain form stands for the tool's window that MainEntry would show.
@@ -49,6 +45,42 @@ namespace WellaFen.RennoVik.Tests
                     Assert.NotNull(Registry.GetValue(Key, "LastCheckUpdate", null));
                 });
             }
+        }
+
+        [Fact]
+        public void GotoWebsiteAfterFailedDownloadOpensTheDownloadsPage()
+        {
+            string log = Path.GetTempFileName();
+            Environment.SetEnvironmentVariable("RENNOVIK_OPENER_LOG", log);
+            Site site = new Site("9.0.0.0");
+            try
+            {
+                WithSettings(CheckDueThrough(site), () =>
+                {
+                    Form tool = new Form();
+                    bool pressed = false;
+                    Ui.Run(() => { UpdateForm.VerifyUpdates(); Application.Run(tool); }, () =>
+                    {
+                        if (Ui.Find<UpdateForm>() != null && !pressed)
+                        {
+                            // The site goes away after its offer, so the download fails.
+                            site.Dispose();
+                            pressed = Ui.Click<UpdateForm>("Now");
+                        }
+                        // A box telling that the site could not be opened is answered too.
+                        else if (pressed && !Ui.Click<DetailMessageBox>("Goto Website") && !Ui.Click<DetailMessageBox>("OK") && Ui.Find<UpdateForm>() == null)
+                            tool.Close();
+                    }, 30000);
+                });
+            }
+            finally
+            {
+                site.Dispose();
+            }
+            // The opener runs on its own.
+            for (int i = 0; i < 100 && new FileInfo(log).Length == 0; i++)
+                Thread.Sleep(50);
+            Assert.Equal("http://www.wellafen.example/downloads", File.ReadAllText(log).Trim());
         }
 
         [Fact]
@@ -109,9 +141,22 @@ namespace WellaFen.RennoVik.Tests
 
             public void Dispose()
             {
-                process.Kill();
-                process.Dispose();
+                if (!process.HasExited)
+                    process.Kill();
+                process.WaitForExit();
             }
+        }
+
+        /// <summary>
+        /// Settings under which the update check is due and reaches site.
+        /// </summary>
+        private static Dictionary<string, object> CheckDueThrough(Site site)
+        {
+            return new Dictionary<string, object>
+            {
+                { "EnableAutoUpdates", "Yes" }, { "LastCheckUpdate", null }, { "UseProxy", "True" },
+                { "ProxyServer", "127.0.0.1" }, { "ProxyPort", (int)site.Port }, { "ProxyTimeout", 10 },
+            };
         }
 
         /// <summary>

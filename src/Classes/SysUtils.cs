@@ -28,6 +28,24 @@ namespace WellaFen.RennoVik.Classes
         /// </summary>
         public static bool ShellExec(IWin32Window owner, string fileName, string args)
         {
+            try
+            {
+                ShellExec(fileName, args);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                string message = string.Format("Failed to run the program:\r\nPath: {0}\r\nArgs: {1}\r\nDetails: {2}", fileName, args, ex.Message);
+                UIMessages.ShowError(owner, message);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Starts fileName as ShellExec(owner, ...) does, leaving a failure to the caller.
+        /// </summary>
+        public static void ShellExec(string fileName, string args)
+        {
             // Disposing the Process object only releases its handle; the started program keeps
             // running.
             using (System.Diagnostics.Process proc = new System.Diagnostics.Process())
@@ -42,17 +60,7 @@ namespace WellaFen.RennoVik.Classes
                     proc.StartInfo.FileName = "xdg-open";
                     proc.StartInfo.Arguments = "\"" + fileName + "\" " + args;
                 }
-                try
-                {
-                    proc.Start();
-                    return true;
-                }
-                catch (Exception ex)
-                {
-                    string message = string.Format("Failed to run the program:\r\nPath: {0}\r\nArgs: {1}\r\nDetails: {2}", fileName, args, ex.Message);
-                    UIMessages.ShowError(owner, message);
-                    return false;
-                }
+                proc.Start();
             }
         }
 

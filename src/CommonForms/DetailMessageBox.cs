@@ -652,11 +652,8 @@ namespace WellaFen.RennoVik.CommonForms
         {
             try
             {
-                // Process.Start may return null, which using accepts. Any failure opening the link
-                // is swallowed so it never escapes the dialog.
-                using (Process.Start(e.LinkText))
-                {
-                }
+                // Any failure opening the link is swallowed so it never escapes the dialog.
+                Classes.SysUtils.ShellExec(e.LinkText, string.Empty);
             }
             catch (Exception)
             {

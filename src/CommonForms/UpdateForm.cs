@@ -654,7 +654,7 @@ namespace WellaFen.RennoVik.CommonForms
 					{
 						try
 						{
-							using (Process.Start("http://www.wellafen.example/downloads")) { }
+							SysUtils.ShellExec("http://www.wellafen.example/downloads", string.Empty);
 						}
 						catch (Exception ex)
 						{
