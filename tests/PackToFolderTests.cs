@@ -80,6 +80,20 @@ namespace WellaFen.RennoVik.Tests
         }
 
         [Fact]
+        public void PackingIntoDotLeavesFilesInPlace()
+        {
+            string dir = NewDir();
+            string a = Write(dir, "a.txt", "A"), b = Write(dir, "b.txt", "B");
+            Pack(new[] { a, b }, ".", () =>
+            {
+                Ui.Click<DetailMessageBox>("Yes");
+                Ui.Click<ConfirmOperationForm>("&Yes");
+            });
+            Assert.Equal("A", File.ReadAllText(a));
+            Assert.Equal("B", File.ReadAllText(b));
+        }
+
+        [Fact]
         public void MoveErrorRetriesAfterTheCauseIsGone()
         {
             string dir = NewDir();

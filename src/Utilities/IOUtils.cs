@@ -28,6 +28,9 @@ namespace WellaFen.RennoVik.Utilities
         public static CancelBoolean MoveFile(string source, string target, PathOperationProgressDelegate progress,
             FileExistsDelegate onExists, PathOperationErrorDelegate onError, ref FileExistsAction action)
         {
+            // A target that is the source itself (a folder named ".") leaves the file where it is.
+            if (Path.GetFullPath(source) == Path.GetFullPath(target))
+                return CancelBoolean.True;
             bool overwrite = false;
             if (File.Exists(target))
             {
@@ -58,6 +61,8 @@ namespace WellaFen.RennoVik.Utilities
         public static CancelBoolean MoveFolder(string source, string target, bool merge, PathOperationProgressDelegate progress,
             FileExistsDelegate onExists, PathOperationErrorDelegate onError, ref FileExistsAction action)
         {
+            if (Path.GetFullPath(source) == Path.GetFullPath(target))
+                return CancelBoolean.True;
             if (!merge || !Directory.Exists(target))
             {
                 return Attempt(source, true, progress, onError, delegate
