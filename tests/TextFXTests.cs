@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -21,23 +22,29 @@ namespace WellaFen.RennoVik.Tests
         }
 
         [Fact]
-        public void FileThatCannotBeWrittenIsReportedAndOthersRun()
+        public void FilesThatCannotBeWrittenOrDecodedAreReportedAndOthersRun()
         {
             // Readable, but not writable even by root.
             const string locked = "/proc/version";
-            string other = Path.GetTempFileName();
+            // Windows-1252 without a byte order mark: "café naïve".
+            byte[] ansiBytes = { 0x63, 0x61, 0x66, 0xE9, 0x20, 0x6E, 0x61, 0xEF, 0x76, 0x65 };
+            string ansi = Path.GetTempFileName(), other = Path.GetTempFileName();
+            File.WriteAllBytes(ansi, ansiBytes);
             File.WriteAllText(other, "other");
-            string message = null;
-            Ui.Run(() => TextFXEntry.MainEntry(new[] { locked, other }), () =>
+            List<DetailMessageBox> boxes = new List<DetailMessageBox>();
+            Ui.Run(() => TextFXEntry.MainEntry(new[] { locked, ansi, other }), () =>
             {
                 DetailMessageBox box = Ui.Find<DetailMessageBox>();
-                if (box != null && message == null)
+                if (box != null && !boxes.Contains(box))
                 {
-                    message = box.Exception.Message;
+                    boxes.Add(box);
                     Ui.Click<DetailMessageBox>("OK");
                 }
             });
-            Assert.Contains(locked, message);
+            Assert.Equal(2, boxes.Count);
+            Assert.Contains(locked, boxes[0].Exception.Message);
+            Assert.IsType<DecoderFallbackException>(boxes[1].Exception);
+            Assert.Equal(ansiBytes, File.ReadAllBytes(ansi));
             Assert.Equal("OTHER", File.ReadAllText(other));
         }
     }

@@ -18,17 +18,18 @@ namespace WellaFen.RennoVik.UITextFX
                 try
                 {
                     // The encoding comes from the byte order mark; a file without one is read as
-                    // UTF-8 and written back without a mark.
+                    // UTF-8 and written back without a mark; one that is not UTF-8 is reported and
+                    // left as it is.
                     string text;
                     Encoding encoding;
-                    using (StreamReader reader = new StreamReader(path, new UTF8Encoding(false), true))
+                    using (StreamReader reader = new StreamReader(path, new UTF8Encoding(false, true), true))
                     {
                         text = reader.ReadToEnd();
                         encoding = reader.CurrentEncoding;
                     }
                     File.WriteAllText(path, textFX.ProcessTextFile(text), encoding);
                 }
-                catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+                catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is DecoderFallbackException)
                 {
                     UIMessages.ShowException(e, "Text FX");
                 }
