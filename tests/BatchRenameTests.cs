@@ -50,15 +50,17 @@ namespace WellaFen.RennoVik.Tests
             RunForm(paths, true, form =>
             {
                 Find<CheckBox>(form, "chkPrefixWith").Checked = true;
-                Find<TextBox>(form, "txtPrefixWith").Text = "new ";
-                Find<CheckBox>(form, "chkChangeIncludeExtensions").Checked = true;
                 Find<CheckBox>(form, "chkChangeCase").Checked = true;
+                // Values changed after their options are ticked reach the preview too.
+                Find<TextBox>(form, "txtPrefixWith").Text = "New ";
+                Find<CheckBox>(form, "chkChangeIncludeExtensions").Checked = true;
+                Find<RadioButton>(form, "rbChangeCaseLower").Checked = true;
                 preview = string.Join("|", Ui.Control<ListBox>(form).Items.Cast<string>());
                 Ui.Click<BatchRenameForm>("&Rename");
             });
-            Assert.Equal("NEW ONE.TXT|NEW TWO.TXT", preview);
-            Assert.Equal(new[] { "NEW ONE.TXT", "NEW TWO.TXT" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
-            Assert.Equal(paths[1], File.ReadAllText(Path.Combine(dir, "NEW TWO.TXT")));
+            Assert.Equal("new one.txt|new two.txt", preview);
+            Assert.Equal(new[] { "new one.txt", "new two.txt" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(paths[1], File.ReadAllText(Path.Combine(dir, "new two.txt")));
         }
 
         [Fact]

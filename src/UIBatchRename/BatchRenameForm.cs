@@ -80,7 +80,6 @@ namespace WellaFen.RennoVik.UIBatchRename
 
         private void RenameFiles()
         {
-            // Typing in the option boxes raises no ChangedOptions, so the names are made anew.
             if (!this.RefreshPreview())
             {
                 return;

@@ -58,6 +58,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.chkChangeIncludeExtensions.TabIndex = 8;
             this.chkChangeIncludeExtensions.Text = "Include e&xtensions";
             this.chkChangeIncludeExtensions.UseVisualStyleBackColor = true;
+            this.chkChangeIncludeExtensions.CheckedChanged += new System.EventHandler(this.chkChangeCase_CheckedChanged);
             // 
             // rbChangeCaseTitle
             // 
@@ -69,6 +70,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.rbChangeCaseTitle.TabStop = true;
             this.rbChangeCaseTitle.Text = "&Title";
             this.rbChangeCaseTitle.UseVisualStyleBackColor = true;
+            this.rbChangeCaseTitle.CheckedChanged += new System.EventHandler(this.chkChangeCase_CheckedChanged);
             // 
             // rbChangeCaseLower
             // 
@@ -80,6 +82,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.rbChangeCaseLower.TabStop = true;
             this.rbChangeCaseLower.Text = "lo&wer";
             this.rbChangeCaseLower.UseVisualStyleBackColor = true;
+            this.rbChangeCaseLower.CheckedChanged += new System.EventHandler(this.chkChangeCase_CheckedChanged);
             // 
             // rbChangeCaseUpper
             // 
@@ -91,6 +94,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.rbChangeCaseUpper.TabStop = true;
             this.rbChangeCaseUpper.Text = "&UPPER";
             this.rbChangeCaseUpper.UseVisualStyleBackColor = true;
+            this.rbChangeCaseUpper.CheckedChanged += new System.EventHandler(this.chkChangeCase_CheckedChanged);
             // 
             // chkTrimLeadAndTrail
             // 
@@ -187,6 +191,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.txtChangeExtensions.Size = new System.Drawing.Size(108, 20);
             this.txtChangeExtensions.TabIndex = 4;
             this.txtChangeExtensions.Validating += new System.ComponentModel.CancelEventHandler(this.txtChangeExtensions_Validating);
+            this.txtChangeExtensions.TextChanged += new System.EventHandler(this.chkChangeExtensions_CheckedChanged);
             // 
             // txtReplaceTextNew
             // 
@@ -194,6 +199,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.txtReplaceTextNew.Name = "txtReplaceTextNew";
             this.txtReplaceTextNew.Size = new System.Drawing.Size(107, 20);
             this.txtReplaceTextNew.TabIndex = 4;
+            this.txtReplaceTextNew.TextChanged += new System.EventHandler(this.chkReplaceText_CheckedChanged);
             // 
             // txtSuffixWith
             // 
@@ -201,6 +207,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.txtSuffixWith.Name = "txtSuffixWith";
             this.txtSuffixWith.Size = new System.Drawing.Size(109, 20);
             this.txtSuffixWith.TabIndex = 4;
+            this.txtSuffixWith.TextChanged += new System.EventHandler(this.chkSuffixWith_CheckedChanged);
             // 
             // txtPrefixWith
             // 
@@ -208,6 +215,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.txtPrefixWith.Name = "txtPrefixWith";
             this.txtPrefixWith.Size = new System.Drawing.Size(109, 20);
             this.txtPrefixWith.TabIndex = 4;
+            this.txtPrefixWith.TextChanged += new System.EventHandler(this.chkPrefixWith_CheckedChanged);
             // 
             // txtReplaceTextOld
             // 
@@ -215,6 +223,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.txtReplaceTextOld.Name = "txtReplaceTextOld";
             this.txtReplaceTextOld.Size = new System.Drawing.Size(109, 20);
             this.txtReplaceTextOld.TabIndex = 4;
+            this.txtReplaceTextOld.TextChanged += new System.EventHandler(this.chkReplaceText_CheckedChanged);
             // 
             // txtInsertText
             // 
@@ -222,6 +231,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.txtInsertText.Name = "txtInsertText";
             this.txtInsertText.Size = new System.Drawing.Size(78, 20);
             this.txtInsertText.TabIndex = 4;
+            this.txtInsertText.TextChanged += new System.EventHandler(this.chkInsertText_CheckedChanged);
             // 
             // lblReplaceText
             // 
@@ -259,6 +269,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.nudInsertTextPos.Size = new System.Drawing.Size(48, 20);
             this.nudInsertTextPos.TabIndex = 2;
             this.nudInsertTextPos.Value = new decimal(new int[] { 1, 0, 0, 0 });
+            this.nudInsertTextPos.ValueChanged += new System.EventHandler(this.chkInsertText_CheckedChanged);
             // 
             // nudRemoveCharsCount
             // 
@@ -269,6 +280,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.nudRemoveCharsCount.Size = new System.Drawing.Size(46, 20);
             this.nudRemoveCharsCount.TabIndex = 2;
             this.nudRemoveCharsCount.Value = new decimal(new int[] { 1, 0, 0, 0 });
+            this.nudRemoveCharsCount.ValueChanged += new System.EventHandler(this.chkRemoveChars_CheckedChanged);
             // 
             // cmbInsertTextAt
             // 
@@ -281,6 +293,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.cmbInsertTextAt.Name = "cmbInsertTextAt";
             this.cmbInsertTextAt.Size = new System.Drawing.Size(64, 21);
             this.cmbInsertTextAt.TabIndex = 1;
+            this.cmbInsertTextAt.SelectedIndexChanged += new System.EventHandler(this.chkInsertText_CheckedChanged);
             // 
             // nudRemoveAtPos
             // 
@@ -291,6 +304,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.nudRemoveAtPos.Size = new System.Drawing.Size(46, 20);
             this.nudRemoveAtPos.TabIndex = 2;
             this.nudRemoveAtPos.Value = new decimal(new int[] { 1, 0, 0, 0 });
+            this.nudRemoveAtPos.ValueChanged += new System.EventHandler(this.chkRemoveChars_CheckedChanged);
             // 
             // lblRemoveAt
             // 
@@ -312,6 +326,7 @@ namespace WellaFen.RennoVik.UIBatchRename
             this.cmbRemoveAt.Name = "cmbRemoveAt";
             this.cmbRemoveAt.Size = new System.Drawing.Size(64, 21);
             this.cmbRemoveAt.TabIndex = 1;
+            this.cmbRemoveAt.SelectedIndexChanged += new System.EventHandler(this.chkRemoveChars_CheckedChanged);
             // 
             // SimpleRenameControl
             // 
