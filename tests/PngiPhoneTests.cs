@@ -31,15 +31,22 @@ namespace WellaFen.RennoVik.Tests
         {
             Directory.CreateDirectory(dir);
             string iphone = Path.Combine(dir, "icon.png"), plain = Path.Combine(dir, "plain.png"), text = Path.Combine(dir, "text.png");
-            // One unfiltered row of two BGRA pixels, in raw deflate: (R 200, G 100, B 50) and (10, 20, 30).
+            // Two rows of three premultiplied BGRA pixels, in raw deflate. Row 1, Sub filter: opaque
+            // (R 200, G 100, B 50), red at half opacity (B 0, G 0, R 128, A 128), transparent.
+            // Row 2, Paeth filter: opaque (10, 20, 30), green at quarter opacity, opaque black.
+            byte[] filtered =
+            {
+                1, 50, 100, 200, 255, 206, 156, 184, 129, 0, 0, 128, 128,
+                4, 236, 176, 66, 0, 0, 64, 246, 192, 0, 192, 0, 255,
+            };
             MemoryStream deflated = new MemoryStream();
             using (DeflaterOutputStream deflater = new DeflaterOutputStream(deflated, new Deflater(9, true)))
-                deflater.Write(new byte[] { 0, 50, 100, 200, 255, 30, 20, 10, 255 }, 0, 9);
+                deflater.Write(filtered, 0, filtered.Length);
             using (FileStream s = File.Create(iphone))
             {
                 s.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
                 Chunk(s, "CgBI", new byte[] { 0x50, 0, 0x20, 2 });
-                Chunk(s, "IHDR", new byte[] { 0, 0, 0, 2, 0, 0, 0, 1, 8, 6, 0, 0, 0 });
+                Chunk(s, "IHDR", new byte[] { 0, 0, 0, 3, 0, 0, 0, 2, 8, 6, 0, 0, 0 });
                 Chunk(s, "IDAT", deflated.ToArray());
                 Chunk(s, "IEND", new byte[0]);
             }
@@ -65,8 +72,12 @@ namespace WellaFen.RennoVik.Tests
             // System.Drawing checks the CRCs and the zlib stream.
             using (Bitmap bitmap = new Bitmap(iphone))
             {
-                Assert.Equal(Color.FromArgb(200, 100, 50).ToArgb(), bitmap.GetPixel(0, 0).ToArgb());
-                Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), bitmap.GetPixel(1, 0).ToArgb());
+                Color[] expected =
+                {
+                    Color.FromArgb(200, 100, 50), Color.FromArgb(128, 255, 0, 0), Color.FromArgb(0, 0, 0, 0),
+                    Color.FromArgb(10, 20, 30), Color.FromArgb(64, 0, 255, 0), Color.FromArgb(0, 0, 0),
+                };
+                Assert.Equal(expected.Select(c => c.ToArgb()), Enumerable.Range(0, 6).Select(i => bitmap.GetPixel(i % 3, i / 3).ToArgb()));
             }
             Directory.Delete(dir, true);
         }

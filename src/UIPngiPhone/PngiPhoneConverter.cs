@@ -10,7 +10,7 @@ namespace WellaFen.RennoVik.UIPngiPhone
 {
     /// <summary>
     /// Turns an iPhone-optimised PNG (CgBI chunk first, raw deflate data, 8-bit BGRA pixels) into
-    /// a standard PNG in place: zlib data, RGBA pixels, new CRCs. The alpha stays premultiplied.
+    /// a standard PNG in place: zlib data, RGBA pixels that are not multiplied by alpha, new CRCs.
     /// </summary>
     static class PngiPhoneConverter
     {
@@ -83,9 +83,9 @@ namespace WellaFen.RennoVik.UIPngiPhone
         }
 
         /// <summary>
-        /// Inflates the raw deflate data, swaps blue and red of every pixel and deflates it again
-        /// with the zlib header and Adler-32. PNG filters work on each channel alone, so the
-        /// swap is done on the filtered rows, skipping each row's filter byte.
+        /// Inflates the raw deflate data, undoes each row's filter (the rows are written back
+        /// with filter 0), swaps blue and red of every pixel, divides the premultiplied colours
+        /// by alpha and deflates it again with the zlib header and Adler-32.
         /// </summary>
         private static byte[] RestoreImageData(byte[] rawDeflate, int width)
         {
@@ -99,6 +99,27 @@ namespace WellaFen.RennoVik.UIPngiPhone
             byte[] rows = pixels.ToArray();
             int rowLength = width * 4 + 1;
 
+            // Filters predict each byte from the unfiltered bytes of the pixel to the left (a),
+            // above (b) and above left (c), so every row is unfiltered before any pixel changes.
+            for (int row = 0; row < rows.Length; row += rowLength)
+            {
+                byte filter = rows[row];
+                rows[row] = 0;
+                for (int i = row + 1; i < row + rowLength; i++)
+                {
+                    int a = i - row > 4 ? rows[i - 4] : 0;
+                    int b = row > 0 ? rows[i - rowLength] : 0;
+                    int c = row > 0 && i - row > 4 ? rows[i - rowLength - 4] : 0;
+                    switch (filter)
+                    {
+                        case 1: rows[i] += (byte)a; break;
+                        case 2: rows[i] += (byte)b; break;
+                        case 3: rows[i] += (byte)((a + b) / 2); break;
+                        case 4: rows[i] += (byte)Paeth(a, b, c); break;
+                    }
+                }
+            }
+
             for (int row = 0; row < rows.Length; row += rowLength)
             {
                 for (int i = row + 1; i < row + rowLength; i += 4)
@@ -106,6 +127,15 @@ namespace WellaFen.RennoVik.UIPngiPhone
                     byte blue = rows[i];
                     rows[i] = rows[i + 2];
                     rows[i + 2] = blue;
+
+                    int alpha = rows[i + 3];
+                    if (alpha > 0 && alpha < 255)
+                    {
+                        for (int channel = i; channel < i + 3; channel++)
+                        {
+                            rows[channel] = (byte)Math.Min(255, (rows[channel] * 255 + alpha / 2) / alpha);
+                        }
+                    }
                 }
             }
 
@@ -117,6 +147,16 @@ namespace WellaFen.RennoVik.UIPngiPhone
             }
 
             return zlib.ToArray();
+        }
+
+        /// <summary>
+        /// The PNG Paeth predictor: whichever of a, b and c is nearest to a + b - c, in that order on ties.
+        /// </summary>
+        private static int Paeth(int a, int b, int c)
+        {
+            int pa = Math.Abs(b - c), pb = Math.Abs(a - c), pc = Math.Abs(a + b - 2 * c);
+            if (pa <= pb && pa <= pc) return a;
+            return pb <= pc ? b : c;
         }
 
         private static void WriteChunk(Stream output, string type, byte[] data, int offset, int length)
