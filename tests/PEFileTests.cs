@@ -63,10 +63,14 @@ namespace WellaFen.RennoVik.Tests
         }
 
         [Fact]
-        public void GrownCommentMovesTheSectionsAndLoadsAgain()
+        public void GrownCommentMovesTheSectionsAndCertificatesAndLoadsAgain()
         {
-            var pe = new PEFile(ExePath);
+            // An Authenticode-signed library the build copies beside the program.
+            string signedPath = Path.Combine(Path.GetDirectoryName(ExePath), "System.Memory.dll");
+            var pe = new PEFile(signedPath);
             int oldRawStart = pe.Sections[0].SectionHeader.PointerToRawData;
+            var security = pe.NtHeader.PEHeader.ImageDataDirectories.First(d => d.Type == ImageDirectoryEntries.IMAGE_DIRECTORY_ENTRY_SECURITY);
+            byte[] certificates = File.ReadAllBytes(signedPath).Skip(security.VirtualAddress).Take(security.Size).ToArray();
             byte[] comment = Encoding.ASCII.GetBytes(new string('c', 0x300));
             pe.CommentBlock.Data.Write(comment, 0, comment.Length);
             Assert.Throws<Exception>(() => pe.CommentBlock.Data.SetLength(4096));
@@ -77,7 +81,9 @@ namespace WellaFen.RennoVik.Tests
 
             int newRawStart = reloaded.Sections[0].SectionHeader.PointerToRawData;
             Assert.Equal(comment, reloaded.CommentBlock.Data.ToArray().Take(comment.Length));
-            Assert.Equal(File.ReadAllBytes(ExePath).Skip(oldRawStart), File.ReadAllBytes(path).Skip(newRawStart));
+            Assert.Equal(File.ReadAllBytes(signedPath).Skip(oldRawStart), File.ReadAllBytes(path).Skip(newRawStart));
+            security = reloaded.NtHeader.PEHeader.ImageDataDirectories.First(d => d.Type == ImageDirectoryEntries.IMAGE_DIRECTORY_ENTRY_SECURITY);
+            Assert.Equal(certificates, File.ReadAllBytes(path).Skip(security.VirtualAddress).Take(security.Size));
         }
     }
 }

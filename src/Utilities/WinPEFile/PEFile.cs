@@ -192,6 +192,7 @@ namespace WellaFen.RennoVik.Utilities.WinPEFile
                             }
 
                             // The destination must be the file end block, which already exist.
+                            this.fileEndBlock.AssociateImageDirectory(dir);
                             continue;
                         }
 
@@ -456,6 +457,15 @@ namespace WellaFen.RennoVik.Utilities.WinPEFile
             // after it because it uses that offset.
             this.dosHeader.Encode((int)this.dosStub.Data.Length);
             this.ntHeader.Encode(this.dosHeader.COFFOffset, this.sectionsList, this.commentBlock);
+
+            // The trailing block, with the security directory that points into it, follows the
+            // sections' raw data as WriteToBinary lays it out.
+            int rawEnd = this.ntHeader.PEHeader.SizeOfHeaders;
+            foreach (var section in this.sectionsList)
+            {
+                rawEnd += section.RawDataLength;
+            }
+            this.fileEndBlock.Encode(rawEnd);
         }
 
         void RecalculateCommentSize(int delta)
