@@ -105,6 +105,26 @@ namespace WellaFen.RennoVik.Tests
         }
 
         [Fact]
+        public void MissingFileIsReportedAndNoViewerOpens()
+        {
+            string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bin");
+            List<DetailMessageBox> boxes = new List<DetailMessageBox>();
+            bool viewerSeen = false;
+            Ui.Run(() => HexEditForm.MainEntry(new[] { missing }), () =>
+            {
+                viewerSeen |= Ui.Find<HexEditForm>() != null;
+                DetailMessageBox box = Ui.Find<DetailMessageBox>();
+                if (box != null && !boxes.Contains(box))
+                {
+                    boxes.Add(box);
+                    Ui.Click<DetailMessageBox>("OK");
+                }
+            });
+            Assert.IsType<FileNotFoundException>(Assert.Single(boxes).Exception);
+            Assert.False(viewerSeen);
+        }
+
+        [Fact]
         public void DataSourceMapsIndexesToRowsColumnsAndGroups()
         {
             HexDataSource dataSource = new HexDataSource(new byte[32]);

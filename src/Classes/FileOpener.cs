@@ -34,7 +34,8 @@ namespace WellaFen.RennoVik.Classes
         {
             using (HexEditForm form = new HexEditForm())
             {
-                form.OpenFile(path);
+                if (!form.OpenFile(path))
+                    return;
                 form.CurrentHexEdit.Select(offset, length);
                 form.ShowDialog(owner);
             }

@@ -68,10 +68,22 @@ namespace WellaFen.RennoVik.UIHexEdit
             get { return commandManager; }
         }
 
-        public void OpenFile(string path)
+        /// <summary>
+        /// Shows the file; a file that cannot be read is reported and false returned.
+        /// </summary>
+        public bool OpenFile(string path)
         {
-            CurrentHexEdit.DataSource = new HexDataSource(File.ReadAllBytes(path));
+            try
+            {
+                CurrentHexEdit.DataSource = new HexDataSource(File.ReadAllBytes(path));
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                UIMessages.ShowException(e, "Hex Viewer");
+                return false;
+            }
             Text = Path.GetFileName(path) + " - Hex Viewer";
+            return true;
         }
 
         /// <summary>
