@@ -33,7 +33,11 @@ namespace WellaFen.RennoVik.Tests
             string encoded = CryptographyHelper.EncodeToBase64(CryptographyAlgo.AES, "ProxyPwd", "sécret");
             Assert.NotEqual("sécret", encoded);
             Assert.Equal("sécret", CryptographyHelper.DecodeFromBase64(CryptographyAlgo.AES, "ProxyPwd", encoded));
-            Assert.ThrowsAny<CryptographicException>(() => CryptographyHelper.DecodeFromBase64(CryptographyAlgo.AES, "Other", encoded));
+            // The IV is random, and a wrong key meets a valid padding now and then: the wrong key is
+            // tried on a value made once with "ProxyPwd", whose padding it fails.
+            const string made = "0neWWgFLgoWRFGE7Omjqcihmon3nAS/5PcCooUcvZ0g=";
+            Assert.Equal("sécret", CryptographyHelper.DecodeFromBase64(CryptographyAlgo.AES, "ProxyPwd", made));
+            Assert.ThrowsAny<CryptographicException>(() => CryptographyHelper.DecodeFromBase64(CryptographyAlgo.AES, "Other", made));
             Assert.ThrowsAny<CryptographicException>(() => CryptographyHelper.DecodeFromBase64(CryptographyAlgo.AES, "ProxyPwd", "not base64!"));
             Assert.ThrowsAny<CryptographicException>(() => CryptographyHelper.DecodeFromBase64(CryptographyAlgo.AES, "ProxyPwd", "AAAA"));
         }
