@@ -40,9 +40,14 @@ namespace WellaFen.RennoVik.Tests
         }
 
         [Fact]
-        public void EveryTypeHasItsFormatter()
+        public void EveryTypeHasItsFormatterWhichTakesItsDefaultValue()
         {
-            foreach (DataFormatterType type in Enum.GetValues(typeof(DataFormatterType))) Assert.Equal(type, F(type).FormatterType);
+            foreach (DataFormatterType type in Enum.GetValues(typeof(DataFormatterType)))
+            {
+                Assert.Equal(type, F(type).FormatterType);
+                F(type).Format(F(type).DefaultValue);
+                F(type).GetBinaryData(F(type).DefaultValue);
+            }
         }
 
         [Theory]

@@ -1,6 +1,8 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using WellaFen.RennoVik.Classes;
 using WellaFen.RennoVik.CommonForms;
@@ -91,6 +93,30 @@ namespace WellaFen.RennoVik.Tests
             });
             Assert.Equal("A", File.ReadAllText(a));
             Assert.Equal("B", File.ReadAllText(b));
+        }
+
+        [Fact]
+        public void CancelDuringTheMoveStopsBeforeTheNextItemAndClosesWhenTheWorkerEnds()
+        {
+            string dir = NewDir();
+            string b = Write(dir, "b.txt");
+            bool? busyAtClose = null;
+            Ui.Run(() => PackToFolderForm.MainEntry(new[] { Path.Combine(dir, "missing.txt"), b }), () =>
+            {
+                PackToFolderForm form = Ui.Find<PackToFolderForm>();
+                if (form != null && Ui.Control<TextBox>(form).Text == "")
+                {
+                    var worker = (BackgroundWorker)typeof(PackToFolderForm).GetField("worker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    form.FormClosed += (s, e) => busyAtClose = worker.IsBusy;
+                    Ui.Control<TextBox>(form).Text = "packed";
+                    // The first item's error question keeps the worker busy until it is answered.
+                    Ui.Click<PackToFolderForm>("Continue");
+                    Ui.Click<PackToFolderForm>("Cancel");
+                }
+                Ui.Click<DetailMessageBox>("Skip");
+            });
+            Assert.False(busyAtClose);
+            Assert.True(File.Exists(b));
         }
 
         [Fact]

@@ -149,6 +149,21 @@ namespace WellaFen.RennoVik.Tests
         }
 
         [Fact]
+        public void NodeTextStartsAfterItsIcon()
+        {
+            var node = new ColorTreeNode();
+            node.AddBlock(System.Drawing.Color.Black, System.Drawing.Color.White, "text");
+            using (var tree = new TreeListBox())
+            using (var bitmap = new System.Drawing.Bitmap(200, 20))
+            using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
+            using (var cache = new IconCache(item => new System.Drawing.Icon(System.Drawing.SystemIcons.Application, 16, 16)))
+            {
+                ColorTreeNodeInfo info = tree.CalculateNodeInfo(node, 0, new System.Drawing.Rectangle(0, 0, 200, 20), graphics, cache);
+                Assert.True(info.TextRects[0].X >= info.IconRect.Right);
+            }
+        }
+
+        [Fact]
         public void FormatsSizesAndEncodings()
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;

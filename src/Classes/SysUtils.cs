@@ -75,11 +75,11 @@ namespace WellaFen.RennoVik.Classes
             if (isFolder == false)
             {
                 string item = Path.GetDirectoryName(path);
-                args = string.Format(@"/n,/e,/select,{0}", path);
+                args = string.Format(@"/n,/e,/select,""{0}""", path);
             }
             else
             {
-                args = string.Format(@"/n,/e,{0}", path);
+                args = string.Format(@"/n,/e,""{0}""", path);
             }
 
             bool retVal = ShellExec(owner, "explorer.exe", args);

@@ -103,9 +103,9 @@ namespace WellaFen.RennoVik.CommonForms
             switch (symbol)
             {
                 case ExceptionMessageBoxSymbol.None:
+                case ExceptionMessageBoxSymbol.Information: User32.MessageBeep(User32.BeepType.Asterisk); break;
                 case ExceptionMessageBoxSymbol.Warning:
-                case ExceptionMessageBoxSymbol.Security: User32.MessageBeep(User32.BeepType.Asterisk); break;
-                case ExceptionMessageBoxSymbol.Information: User32.MessageBeep(User32.BeepType.Exclamation); break;
+                case ExceptionMessageBoxSymbol.Security: User32.MessageBeep(User32.BeepType.Exclamation); break;
                 case ExceptionMessageBoxSymbol.Error: User32.MessageBeep(User32.BeepType.Hand); break;
             }
         }

@@ -290,8 +290,11 @@ namespace WellaFen.RennoVik.CommonForms
 							NotifyUpdateFound((AppUpdaterStatus)state, Program.UserSettings);
 						}, updateInfo);
 					}
+					if (updateInfo.Status != CheckUpdateStatus.Error)
+					{
+						AppSettings.SetRegistryValue("", "LastCheckUpdate", DateTime.Now.ToBinary());
+					}
 				}
-				AppSettings.SetRegistryValue("", "LastCheckUpdate", DateTime.Now.ToBinary());
 			}
 			catch (Exception) { }
 		}

@@ -74,10 +74,12 @@ namespace WellaFen.RennoVik.Controls
             {
                 switch (msg)
                 {
-                    // When the window is destroyed, the original window procedure is put back.
+                    // When the window is destroyed, the original window procedure is put back and
+                    // handles the message.
                     case (int)WM.NCDESTROY:
+                        IntPtr originalWndProc = oldWndProc;
                         UnsubClass(hWnd);
-                        break;
+                        return User32.CallWindowProc(originalWndProc, hWnd, msg, wParam, lParam);
                     case (int)WM.NCHITTEST:
                         // Returning HTTRANSPARENT (-1) passes mouse input to the window
                         // underneath, so the tooltip never takes the mouse.

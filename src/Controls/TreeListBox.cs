@@ -76,13 +76,13 @@ namespace WellaFen.RennoVik.Controls
             // Shrinks the width by the indent so the text rectangle still ends at the row's right
             // edge.
             textRect.Width -= textRect.X - bounds.X;
-            // This copy is passed by ref so the icon can push it right, while textRect keeps the
-            // position before the icon for measuring the text runs.
+            // This copy is passed by ref so the icon can push it right, and the text runs start
+            // after the icon, while textRect keeps the position before it.
             Rectangle textRectAfterIcon = textRect;
             IconUsage iconUsage = this.CalculateIconInfo(
                 graphics, bounds, iconCache, index, renderItem, ref textRectAfterIcon, out iconRect);
             int textRectStartX = textRectAfterIcon.X;
-            Rectangle[] textRects = this.CalculateTextRects(graphics, textRect, node);
+            Rectangle[] textRects = this.CalculateTextRects(graphics, textRectAfterIcon, node);
 
             // The text extent is the right edge of the last run. With no runs it equals
             // textRect.X, so the measured width becomes zero.

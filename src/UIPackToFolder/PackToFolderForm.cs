@@ -125,6 +125,13 @@ namespace WellaFen.RennoVik.UIPackToFolder
 
             for (int i = 0; i < this.paths.Length; i++)
             {
+                // Cancel or closing the form asks the worker to stop; the items not yet moved stay
+                // in place and the form closes.
+                if (this.worker.CancellationPending)
+                {
+                    return;
+                }
+
                 // Reported before each item is moved, e.g. 3 paths give 33, 66, 100. Integer
                 // division keeps this at 0 or above, so it never clashes with the -1 question
                 // marker.
@@ -261,6 +268,21 @@ namespace WellaFen.RennoVik.UIPackToFolder
             }
         }
 
+        /// <summary>
+        /// While the worker moves items the form stays open and only asks it to stop, so every
+        /// question it still raises is answered; the form closes once it has finished.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (this.worker.IsBusy)
+            {
+                e.Cancel = true;
+                this.worker.CancelAsync();
+            }
+
+            base.OnFormClosing(e);
+        }
+
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // An exception thrown in DoWork arrives here instead of being thrown. The form stays
@@ -346,6 +368,7 @@ namespace WellaFen.RennoVik.UIPackToFolder
             // worker
             // 
             this.worker.WorkerReportsProgress = true;
+            this.worker.WorkerSupportsCancellation = true;
             this.worker.DoWork += new DoWorkEventHandler(this.worker_DoWork);
             this.worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.worker_RunWorkerCompleted);
             this.worker.ProgressChanged += new ProgressChangedEventHandler(this.worker_ProgressChanged);

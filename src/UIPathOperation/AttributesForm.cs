@@ -180,7 +180,7 @@ namespace WellaFen.RennoVik.UIPathOperation
             // The form stays open on either error, because btnOk has no DialogResult of its own
             // and only the else branch sets one. Equal bounds pass. The date check runs first, so
             // only one error is shown per click.
-            if (this.chkChangedBefore.Checked && this.chkChangedAfter.Checked && this.dtpChangedAfter.Value > this.dtpChangedBefore.Value)
+            if (this.chkChangedBefore.Checked && this.chkChangedAfter.Checked && this.GetDate(this.dtpChangedAfter, this.dtpChangedAfterTime) > this.GetDate(this.dtpChangedBefore, this.dtpChangedBeforeTime))
                 UIMessages.ShowError(this, "Modification date range is invalid, 'before' date cannot be lower than 'after' date.");
             else if (this.chkSmallerThan.Checked && this.chkBiggerThan.Checked && this.nudBiggerThan.Value > this.nudSmallerThan.Value)
                 UIMessages.ShowError(this, "Size range is invalid, 'bigger' value cannot be bigger than 'smaller' value.");

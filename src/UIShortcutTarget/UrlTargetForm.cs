@@ -178,9 +178,9 @@ namespace WellaFen.RennoVik.UIShortcutTarget
             // Capacity is passed as the size limit, so longer values come back cut short.
             StringBuilder buffer = new StringBuilder(1040);
             int bytesRead = Kernel32.GetPrivateProfileString("InternetShortcut", "URL", null, buffer, buffer.Capacity, this.fileName);
-            // The return value is the count of characters copied, without the terminator. A count
-            // that differs from the builder's length is treated as an unreadable file.
-            if (bytesRead != buffer.Length)
+            // The return value is the count of characters copied, without the terminator. No
+            // address, or a count that differs from the builder's length, is an invalid file.
+            if (bytesRead == 0 || bytesRead != buffer.Length)
             {
                 throw new ApplicationException("The input file is not a valid url.");
             }

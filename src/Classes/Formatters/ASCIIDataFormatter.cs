@@ -76,7 +76,7 @@ namespace WellaFen.RennoVik.Classes.Formatters
 
 		public override object DefaultValue
 		{
-			get { return String.Empty; }
+			get { return new byte[0]; }
 		}
 
 		public override bool ParseData(byte[] data, out object value)

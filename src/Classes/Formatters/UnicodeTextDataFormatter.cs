@@ -62,7 +62,7 @@ namespace WellaFen.RennoVik.Classes.Formatters
 
         public override object DefaultValue
         {
-            get { return string.Empty; }
+            get { return new char[0]; }
         }
 
         public override bool ParseData(byte[] data, out object value)
