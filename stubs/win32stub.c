@@ -290,4 +290,4 @@ intptr_t SHGetFileInfo(const WCHAR *path, uint32_t attributes, void **info, uint
 }
 
 void *ExtractIcon(void *instance, const char *file, uint32_t index) { return NULL; }
-int ExtractIconEx(const char *file, int index, void **large, void **small, int count) { return 0; }
+int ExtractIconEx(const WCHAR *file, int index, void **large, void **small, int count) { return 0; }

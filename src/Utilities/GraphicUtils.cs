@@ -174,15 +174,15 @@ namespace WellaFen.RennoVik.Utilities
             int height = rectangle.Height - 1;
             int diameter = radius << 1; // Multiply by 2, or shift left 1
 
-            path.AddLine(left + radius, top, left + width - radius, top);
+            path.AddLine(left, top, left + width, top);
 
-            path.AddLine(left + width, top + radius, left + width, top + height - radius);
+            path.AddLine(left + width, top, left + width, top + height - radius);
 
             path.AddArc(left + width - diameter, top + height - diameter, diameter, diameter, 0, 90);
             path.AddLine(left + width - radius, top + height, left + radius, top + height);
 
             path.AddArc(left, top + height - diameter, diameter, diameter, 90, 90);
-            path.AddLine(left, top + height - radius, left, top + radius);
+            path.AddLine(left, top + height - radius, left, top);
 
             path.CloseFigure();
             return path;

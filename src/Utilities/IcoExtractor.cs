@@ -44,7 +44,7 @@ namespace WellaFen.RennoVik.Utilities
         /// Fills up to nIcons handles into the large array, the small array, or both. Passing null
         /// for an array skips that size.
         /// </summary>
-        [DllImport("Shell32.DLL")]
+        [DllImport("Shell32.DLL", CharSet = CharSet.Unicode)]
         private static extern int ExtractIconEx(
             [In] string lpszFile,
             [In] int nIconIndex,

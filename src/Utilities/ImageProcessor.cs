@@ -10,14 +10,14 @@ namespace WellaFen.RennoVik.Utilities
         public static Bitmap Wiener(Bitmap use)
         {
             // Adaptive smoothing: each interior pixel becomes localMean + B * (pixel - localMean),
-            // with B = (localVar - globalVar) / localVar. Only the R channel is read, so the input
-            // is taken as grayscale.
-            Bitmap bitMap = new Bitmap(use.Height, use.Width);
+            // with B = (localVar - globalVar) / localVar, or 0 where the local variance is not above
+            // the global one. Only the R channel is read, so the input is taken as grayscale.
+            Bitmap bitMap = new Bitmap(use.Width, use.Height);
             int i, j, TAM;
-            uint promedio = 0;
-            for (i = 0; i < use.Height; i++)
+            long promedio = 0;
+            for (i = 0; i < use.Width; i++)
             {
-                for (j = 0; j < use.Width; j++)
+                for (j = 0; j < use.Height; j++)
                 {
                     Color pixel = use.GetPixel(i, j);
                     promedio += Convert.ToUInt32(pixel.R);
@@ -28,9 +28,9 @@ namespace WellaFen.RennoVik.Utilities
             uint medPond = Convert.ToUInt32(Math.Abs(promedio / TAM));
             promedio = 0;
 
-            for (i = 0; i < use.Height; i++)
+            for (i = 0; i < use.Width; i++)
             {
-                for (j = 0; j < use.Width; j++)
+                for (j = 0; j < use.Height; j++)
                 {
                     Color pixel = use.GetPixel(i, j);
                     // Unsigned subtraction wraps when R is below the mean, but in the default
@@ -42,13 +42,11 @@ namespace WellaFen.RennoVik.Utilities
             }
             uint varMuestral = Convert.ToUInt32(Math.Abs(promedio / TAM));
 
-            // The copy is fixed at 300 x 300, so a source larger than 300 in either dimension
-            // throws IndexOutOfRangeException here.
-            uint[,] Matriz = new uint[300, 300];
+            uint[,] Matriz = new uint[use.Width, use.Height];
 
-            for (i = 0; i < use.Height; i++)
+            for (i = 0; i < use.Width; i++)
             {
-                for (j = 0; j < use.Width; j++)
+                for (j = 0; j < use.Height; j++)
                 {
                     Matriz[i, j] = Convert.ToUInt32(use.GetPixel(i, j).R);
                 }
@@ -59,9 +57,9 @@ namespace WellaFen.RennoVik.Utilities
             // Starting at 5 and stopping 5 short of each edge keeps the window indices (i-5 to
             // i+4, j-5 to j+4) inside the image. The 5-pixel border is never written and stays
             // transparent black.
-            for (i = i2; i < use.Height - i2; i++)
+            for (i = i2; i < use.Width - i2; i++)
             {
-                for (j = i2; j < use.Width - i2; j++)
+                for (j = i2; j < use.Height - i2; j++)
                 {
                     promedio = 0;
                     for (int x = i - i2; x < i + i2; x++)
@@ -88,14 +86,13 @@ namespace WellaFen.RennoVik.Utilities
                     int varMuestLoc = Convert.ToInt32(Math.Abs(promedio / TAMW));
                     // Worked example: localVar 400 and globalVar 100 give B 0.75, so a pixel 20
                     // above its local mean of 100 comes out as 115.
-                    float A = varMuestLoc - varMuestral;
-                    float B = A / varMuestLoc;
+                    float A = Math.Max(varMuestLoc - varMuestral, 0);
+                    float B = A / Math.Max(varMuestLoc, 1);
                     Convert.ToInt32(Matriz[i, j] - medLoc);
                     float fin = (B * (Matriz[i, j] - medLoc));
                     int ajustado = medLoc + Convert.ToInt32(fin);
-                    // Results of 255 or more are not written, so those pixels stay transparent
-                    // black.
-                    if (ajustado < 255)
+                    // With B between 0 and 1 the result lies between the local mean and the pixel.
+                    if (ajustado <= 255)
                     {
                         bitMap.SetPixel(i, j, Color.FromArgb(255, ajustado, ajustado, ajustado));
                     }
@@ -107,12 +104,12 @@ namespace WellaFen.RennoVik.Utilities
         //Método que procesa la imagen mediante un Low Pass
         public static Bitmap LowPass(Bitmap use)
         {
-            int TAMFI = use.Height;
-            int TAMCO = use.Width;
+            int TAMFI = use.Width;
+            int TAMCO = use.Height;
             int promedio = 0;
             // 3 x 3 box mean of the R channel. The outer one-pixel frame lacks a full
             // neighbourhood, so it is skipped and stays transparent black.
-            Bitmap bitmap = new Bitmap(use.Height, use.Width);
+            Bitmap bitmap = new Bitmap(use.Width, use.Height);
             for (int i = 1; i < TAMFI - 1; i++)
             {
                 for (int j = 1; j < TAMCO - 1; j++)
@@ -139,24 +136,23 @@ namespace WellaFen.RennoVik.Utilities
         //Método que procesa la imagen mediante un Thresh Mean
         public static Bitmap ThreshMean(Bitmap use)
         {
-            // Local thresholding in 15 x 15 blocks. Both loop ranges must be multiples of 15, or
-            // GetPixel is asked for coordinates past the edge and throws
-            // ArgumentOutOfRangeException.
-            Bitmap newBitmap = new Bitmap(use.Height, use.Width);
+            // Local thresholding in 15 x 15 blocks; the blocks at the right and bottom edges are
+            // cut to the image.
+            Bitmap newBitmap = new Bitmap(use.Width, use.Height);
             int suma1 = 15;
             int suma2 = 15;
             int j;
 
-            for (int k = 0; k < use.Height; k += suma1)
+            for (int k = 0; k < use.Width; k += suma1)
             {
-                for (int i = 0; i < use.Width; i += suma2)
+                for (int i = 0; i < use.Height; i += suma2)
                 {
                     int promedio = 0;
                     int[] arreglo = new int[255];
                     int q = 0;
-                    for (int y = k; y < suma1 + k; y++)
+                    for (int y = k; y < Math.Min(suma1 + k, use.Width); y++)
                     {
-                        for (j = i; j < suma2 + i; j++)
+                        for (j = i; j < Math.Min(suma2 + i, use.Height); j++)
                         {
                             Color otroPixel = use.GetPixel(y, j);
                             arreglo[q] = Convert.ToInt32(otroPixel.R);
@@ -167,14 +163,13 @@ namespace WellaFen.RennoVik.Utilities
                     {
                         promedio += arreglo[l];
                     }
-                    // Only the first 225 slots (15 x 15) are filled, yet all 255 are summed and
-                    // divided by 255. A block entirely at 200 therefore gets a threshold of 176
-                    // (45000 / 255, truncated).
-                    promedio = promedio / 255;
+                    // Only the first q slots (225 for a full 15 x 15 block) are filled, so the sum
+                    // is divided by q. A block entirely at 200 gets a threshold of 200.
+                    promedio = promedio / q;
 
-                    for (int y = k; y < suma1 + k; y++)
+                    for (int y = k; y < Math.Min(suma1 + k, use.Width); y++)
                     {
-                        for (j = i; j < suma2 + i; j++)
+                        for (j = i; j < Math.Min(suma2 + i, use.Height); j++)
                         {
                             Color nosePixel = use.GetPixel(y, j);
                             // Pixels brighter than the block threshold become black and the rest
@@ -203,9 +198,9 @@ namespace WellaFen.RennoVik.Utilities
             int intensidad = 0;
             float[] acuRel = new float[256];
             float[] valsEsp = new float[256];
-            for (i = 0; i < use.Height; i++)
+            for (i = 0; i < use.Width; i++)
             {
-                for (j = 0; j < use.Width; j++)
+                for (j = 0; j < use.Height; j++)
                 {
                     Color pixel = use.GetPixel(i, j);
                     intensidad = Convert.ToInt32(pixel.R);
@@ -231,10 +226,10 @@ namespace WellaFen.RennoVik.Utilities
             {
                 valsEsp[i] = valsEsp[i] * 255;
             }
-            Bitmap aMapear = new Bitmap(use.Height, use.Width);
-            for (i = 0; i < use.Height; i++)
+            Bitmap aMapear = new Bitmap(use.Width, use.Height);
+            for (i = 0; i < use.Width; i++)
             {
-                for (j = 0; j < use.Width; j++)
+                for (j = 0; j < use.Height; j++)
                 {
                     intensidad = Convert.ToInt32(use.GetPixel(i, j).R);
                     // Worked example: a 2 x 2 image with values 0, 0, 128, 255 maps 0 to 128 (0.5
@@ -250,14 +245,12 @@ namespace WellaFen.RennoVik.Utilities
         {
             // Rescales to a target mean A and variance B: output = A ± sqrt(B * (R - mean)^2 /
             // variance), with the sign following whether R is above the mean.
-            Bitmap bitMap = new Bitmap(use.Height, use.Width);
+            Bitmap bitMap = new Bitmap(use.Width, use.Height);
             int i, j, TAM;
-            uint promedio = 0;
-            // These loops stop one short of the last row and column, which are never read or
-            // written.
-            for (i = 0; i < use.Height - 1; i++)
+            long promedio = 0;
+            for (i = 0; i < use.Width; i++)
             {
-                for (j = 0; j < use.Width - 1; j++)
+                for (j = 0; j < use.Height; j++)
                 {
                     Color pixel = use.GetPixel(i, j);
                     promedio += Convert.ToUInt32(pixel.R);
@@ -266,9 +259,9 @@ namespace WellaFen.RennoVik.Utilities
             TAM = use.Height * use.Width;
             uint medPond = Convert.ToUInt32(Math.Abs(promedio / TAM));
             promedio = 0;
-            for (i = 0; i < use.Height - 1; i++)
+            for (i = 0; i < use.Width; i++)
             {
-                for (j = 0; j < use.Width - 1; j++)
+                for (j = 0; j < use.Height; j++)
                 {
                     Color pixel = use.GetPixel(i, j);
                     // The same unsigned wrap as in Wiener applies, and the square still comes out
@@ -277,26 +270,26 @@ namespace WellaFen.RennoVik.Utilities
                     promedio += aux;
                 }
             }
-            // A uniform image gives a variance of 0, and the integer division in the mapping below
-            // then throws DivideByZeroException.
-            uint varMuestral = Convert.ToUInt32(Math.Abs(promedio / TAM));
+            // A uniform image gives a variance of 0; it is taken as 1 so the division in the mapping
+            // below maps every pixel to A.
+            uint varMuestral = Math.Max(Convert.ToUInt32(Math.Abs(promedio / TAM)), 1);
             uint A = 100;
             uint B = 100;
-            for (i = 0; i < use.Height - 1; i++)
+            for (i = 0; i < use.Width; i++)
             {
-                for (j = 0; j < use.Width - 1; j++)
+                for (j = 0; j < use.Height; j++)
                 {
                     Color pixel = use.GetPixel(i, j);
                     if (Convert.ToUInt32(pixel.R) > medPond)
                     {
                         // Worked example: mean 120, variance 400 and R 140 give sqrt(100 * 400 /
                         // 400) = 10, so the output is 110. R 100 gives 90.
-                        uint ajustado = A + Convert.ToUInt32(Math.Sqrt(B * ((Convert.ToUInt32(pixel.R) - medPond) * (Convert.ToUInt32(pixel.R) - medPond)) / varMuestral));
+                        uint ajustado = Math.Min(A + Convert.ToUInt32(Math.Sqrt(B * ((Convert.ToUInt32(pixel.R) - medPond) * (Convert.ToUInt32(pixel.R) - medPond)) / varMuestral)), 255);
                         bitMap.SetPixel(i, j, Color.FromArgb(255, Convert.ToInt32(ajustado), Convert.ToInt16(ajustado), Convert.ToInt16(ajustado)));
                     }
                     else
                     {
-                        uint ajustado = A - (Convert.ToUInt32(Math.Sqrt(B * ((Convert.ToUInt32(pixel.R) - medPond) * (Convert.ToUInt32(pixel.R) - medPond)) / varMuestral)));
+                        uint ajustado = A - Math.Min(A, Convert.ToUInt32(Math.Sqrt(B * ((Convert.ToUInt32(pixel.R) - medPond) * (Convert.ToUInt32(pixel.R) - medPond)) / varMuestral)));
                         bitMap.SetPixel(i, j, Color.FromArgb(255, Convert.ToInt32(ajustado), Convert.ToInt16(ajustado), Convert.ToInt16(ajustado)));
 
                     }
@@ -308,24 +301,23 @@ namespace WellaFen.RennoVik.Utilities
         //Método que procesa la imagen mediante un filtro de ThinMean
         public static Bitmap ThinMean(Bitmap use)
         {
-            // Iterative thinning of the top-left 300 x 300 region, done in place. The source must
-            // be at least 300 x 300. The caller's bitmap is overwritten every round, and the same
-            // instance is returned.
+            // Iterative thinning of the whole image, done in place. The caller's bitmap is
+            // overwritten every round, and the same instance is returned.
             bool needsChanging = true;
             while (needsChanging)
             {
                 bool changed = false;
                 bool changed2 = false;
-                int[,] bitmap = new int[300, 300];
-                int[,] bitmapTemp = new int[300, 300];
-                int[,] bitmapTemp2 = new int[300, 300];
+                int[,] bitmap = new int[use.Width, use.Height];
+                int[,] bitmapTemp = new int[use.Width, use.Height];
+                int[,] bitmapTemp2 = new int[use.Width, use.Height];
                 int vecinosTotales;
                 int Ap; //Cantidad de transiciones de 0 a 1 que hay
 
-                //Se asigna la imagen seleccionada a un bitmap[300,300]
-                for (int i = 0; i < 300; i++)
+                //Se asigna la imagen seleccionada a un bitmap[Width, Height]
+                for (int i = 0; i < use.Width; i++)
                 {
-                    for (int j = 0; j < 300; j++)
+                    for (int j = 0; j < use.Height; j++)
                     {
                         // Only R is read. Any non-zero value other than 255 ends up 0 after the
                         // first sub-pass, so from the second round on the image holds only 0 and
@@ -334,13 +326,13 @@ namespace WellaFen.RennoVik.Utilities
                     }
                 }
                 // This sub-pass skips the outer frame, so bitmapTemp keeps 0 there. That lets the
-                // second sub-pass span 0 to 299 without reading outside the array, since a 0 pixel
-                // never looks at its neighbours. Decisions read from bitmap while results go to
+                // second sub-pass span the whole image without reading outside the array, since a
+                // 0 pixel never looks at its neighbours. Decisions read from bitmap while results go to
                 // bitmapTemp, so a removal never affects neighbouring tests within the same
                 // sub-pass.
-                for (int i = 1; i < 299; i++)
+                for (int i = 1; i < use.Width - 1; i++)
                 {
-                    for (int j = 1; j < 299; j++)
+                    for (int j = 1; j < use.Height - 1; j++)
                     {
                         int vecTemp1 = 0;
                         int Ap2 = 0;
@@ -463,16 +455,16 @@ namespace WellaFen.RennoVik.Utilities
                 }
                 // bitmap is replaced by the first sub-pass result before the second starts, so the
                 // second sub-pass sees the pixels just removed.
-                for (int i = 0; i < 300; i++)
+                for (int i = 0; i < use.Width; i++)
                 {
-                    for (int j = 0; j < 300; j++)
+                    for (int j = 0; j < use.Height; j++)
                     {
                         bitmap[i, j] = bitmapTemp[i, j];
                     }
                 }
-                for (int i = 0; i < 300; i++)
+                for (int i = 0; i < use.Width; i++)
                 {
-                    for (int j = 0; j < 300; j++)
+                    for (int j = 0; j < use.Height; j++)
                     {
                         vecinosTotales = 0;
                         Ap = 0;
@@ -586,9 +578,9 @@ namespace WellaFen.RennoVik.Utilities
                         }
                     }
                 }
-                for (int i = 0; i < 300; i++)
+                for (int i = 0; i < use.Width; i++)
                 {
-                    for (int j = 0; j < 300; j++)
+                    for (int j = 0; j < use.Height; j++)
                     {
                         int ultimo = bitmapTemp2[i, j];
                         use.SetPixel(i, j, Color.FromArgb(255, ultimo, ultimo, ultimo));
@@ -611,8 +603,8 @@ namespace WellaFen.RennoVik.Utilities
         //Método que procesa la imagen mediante el filtro de Sobel
         public static Bitmap Sobel(Bitmap use)
         {
-            int TAMFI = use.Height;
-            int TAMCO = use.Width;
+            int TAMFI = use.Width;
+            int TAMCO = use.Height;
             int promedio;
             int i, j;
             // Sobel edge magnitude: aux1 holds the horizontal gradient (column j+1 minus j-1),
@@ -636,10 +628,9 @@ namespace WellaFen.RennoVik.Utilities
                     Ops1[9] = Convert.ToInt32(use.GetPixel(i + 1, j + 1).R);
                     promedio = Ops1[3] - Ops1[1] + 2 * Ops1[6] - 2 * Ops1[4] + Ops1[9] - Ops1[7];
                     // Worked example: a left column of 0 and a right column of 100 give 100 + 200
-                    // + 100 = 400. Magnitudes of 255 or more are not written and read back as 0 in
-                    // the combining pass below.
-                    promedio = Math.Abs(promedio);
-                    if (promedio < 255)
+                    // + 100 = 400. Magnitudes above 255 are written as 255.
+                    promedio = Math.Min(Math.Abs(promedio), 255);
+                    if (promedio <= 255)
                     {
                         aux1.SetPixel(i, j, Color.FromArgb(255, promedio, promedio, promedio));
                     }
@@ -658,8 +649,8 @@ namespace WellaFen.RennoVik.Utilities
                     Ops2[7] = Convert.ToInt32(use.GetPixel(i + 1, j - 1).R);
                     Ops2[9] = Convert.ToInt32(use.GetPixel(i + 1, j + 1).R);
                     promedio = Ops2[7] - Ops2[1] + 2 * Ops2[8] - 2 * Ops2[2] + Ops2[9] - Ops2[3];
-                    promedio = Math.Abs(promedio);
-                    if (promedio < 255)
+                    promedio = Math.Min(Math.Abs(promedio), 255);
+                    if (promedio <= 255)
                     {
                         aux2.SetPixel(i, j, Color.FromArgb(255, promedio, promedio, promedio));
                     }
@@ -672,15 +663,17 @@ namespace WellaFen.RennoVik.Utilities
                 {
                     Color pixel2 = aux2.GetPixel(i, j);
                     Color pixel1 = aux1.GetPixel(i, j);
-                    // Pixels left unwritten in aux1 or aux2, including the one-pixel frame,
-                    // contribute 0 here.
-                    promedio = Convert.ToInt32(pixel2.R) + Convert.ToInt32(pixel1.R);
-                    if (promedio < 255)
+                    // Pixels left unwritten in aux1 or aux2, the one-pixel frame, contribute 0 here.
+                    // Sums above 255 are written as 255.
+                    promedio = Math.Min(Convert.ToInt32(pixel2.R) + Convert.ToInt32(pixel1.R), 255);
+                    if (promedio <= 255)
                     {
                         aux.SetPixel(i, j, Color.FromArgb(255, promedio, promedio, promedio));
                     }
                 }
             }
+            aux1.Dispose();
+            aux2.Dispose();
             return aux;
         }
     }

@@ -49,9 +49,9 @@ namespace WellaFen.RennoVik.Utilities
         internal static string UnQuoteStr(string text)
         {
             // Text starting with '"' must also end with a quote, because the last character is
-            // dropped without a check.
+            // dropped without a check; a lone '"' gives an empty string.
             if (text.Length > 0 && text[0]=='"')
-                return text.Substring(1, text.Length - 2);
+                return text.Substring(1, Math.Max(text.Length - 2, 0));
             return text;
         }
     }

@@ -16,7 +16,7 @@ namespace WellaFen.RennoVik.Utilities.Win32
             this.rgbBlue = b;
             this.rgbGreen = g;
             this.rgbRed = r;
-            this.rgbReserved = 0;
+            this.rgbReserved = alpha;
         }
 
         /// <summary>
