@@ -208,18 +208,18 @@ namespace WellaFen.RennoVik.Utilities
             // Each colour's weight is the blend factor scaled by that colour's own alpha. A fully
             // transparent side therefore adds nothing, and the summed weights become the alpha of
             // the result.
-            byte num = (byte)alpha;
+            byte alphaByte = (byte)alpha;
 
             // precompute the inverse: this introduces a tiny error, but doesn't matter.
-            uint num8 = GraphicUtils.FastScaleByteByByte(((byte)(0xff - num)), ca.A);
-            uint num9 = GraphicUtils.FastScaleByteByByte(num, cb.A);
-            uint num10 = num8 + num9;
+            uint weightA = GraphicUtils.FastScaleByteByByte(((byte)(0xff - alphaByte)), ca.A);
+            uint weightB = GraphicUtils.FastScaleByteByByte(alphaByte, cb.A);
+            uint totalWeight = weightA + weightB;
 
 
             uint r, g, b;
             // Both weights are zero only when neither side has any visible alpha. The result is
             // then transparent black rather than a division by zero.
-            if (num10 == 0)
+            if (totalWeight == 0)
             {
                 r = 0x00;
                 g = 0x00;
@@ -229,13 +229,12 @@ namespace WellaFen.RennoVik.Utilities
             {
                 // The sum of the weights is at most 255. For example, (255-a)*A/255 + a*B/255 can
                 // reach 255 only when both alphas are 255, so each channel stays within 0..255.
-                r = (ca.R * num8 + cb.R * num9) / num10;
-                g = (ca.G * num8 + cb.G * num9) / num10;
-                b = (ca.B * num8 + cb.B * num9) / num10;
+                r = (ca.R * weightA + cb.R * weightB) / totalWeight;
+                g = (ca.G * weightA + cb.G * weightB) / totalWeight;
+                b = (ca.B * weightA + cb.B * weightB) / totalWeight;
             }
 
-            Color color1 = Color.FromArgb((int)num10, (int)r, (int)g, (int)b);
-            return color1;
+            return Color.FromArgb((int)totalWeight, (int)r, (int)g, (int)b);
         }
 
         /// <summary>
@@ -249,12 +248,12 @@ namespace WellaFen.RennoVik.Utilities
 
             // The two weights always add up to exactly 255, so the returned colour is always
             // opaque. For example, cb.A = 64 gives r = (ca.R*191 + cb.R*64)/255.
-            uint num8 = (byte)(0xff - alpha);
-            uint num9 = alpha;
-            uint num10 = num8 + num9;
+            uint weightA = (byte)(0xff - alpha);
+            uint weightB = alpha;
+            uint totalWeight = weightA + weightB;
 
             uint r, g, b;
-            if (num10 == 0)
+            if (totalWeight == 0)
             {
                 r = 0x00;
                 g = 0x00;
@@ -262,13 +261,12 @@ namespace WellaFen.RennoVik.Utilities
             }
             else
             {
-                r = (ca.R * num8 + cb.R * num9) / num10;
-                g = (ca.G * num8 + cb.G * num9) / num10;
-                b = (ca.B * num8 + cb.B * num9) / num10;
+                r = (ca.R * weightA + cb.R * weightB) / totalWeight;
+                g = (ca.G * weightA + cb.G * weightB) / totalWeight;
+                b = (ca.B * weightA + cb.B * weightB) / totalWeight;
             }
 
-            Color color1 = Color.FromArgb((int)num10, (int)r, (int)g, (int)b);
-            return color1;
+            return Color.FromArgb((int)totalWeight, (int)r, (int)g, (int)b);
         }
 
         /// <summary>
@@ -286,7 +284,7 @@ namespace WellaFen.RennoVik.Utilities
         /// <summary>
         /// Returns the next readable Color property value, cycling through the list
         /// </summary>
-        private static Color GetRandomColor()
+        private static Color GetNextColor()
         {
             PropertyInfo prop;
             do
@@ -319,7 +317,7 @@ namespace WellaFen.RennoVik.Utilities
             // afterwards.
             graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SystemDefault;
             // The brush comes from the cache and is not disposed here.
-            graphics.DrawString(text, font, cache.GetSolidBrush(color), (RectangleF)textRect, GraphicUtils.DrawTextFormat);
+            graphics.DrawString(text, font, cache.GetSolidBrush(color), textRect, GraphicUtils.DrawTextFormat);
         }
         /// <summary>
         /// Draw the background of the view
@@ -525,9 +523,9 @@ namespace WellaFen.RennoVik.Utilities
                 VisualStyleRenderer renderer = new VisualStyleRenderer(VisualStyleMenu.PopupSeparator.Normal);
                 Rectangle rect = new Rectangle(new Point(bounds.X + 28, bounds.Y), new Size(bounds.Width - 28, bounds.Height));
                 renderer.DrawBackground(graphics, rect);
-                VisualStyleRenderer renderer2 = new VisualStyleRenderer(VisualStyleMenu.PopupGutter.Normal);
+                VisualStyleRenderer gutterRenderer = new VisualStyleRenderer(VisualStyleMenu.PopupGutter.Normal);
                 rect = new Rectangle(new Point(bounds.X + 26, bounds.Y), new Size(2, bounds.Height));
-                renderer2.DrawBackground(graphics, rect);
+                gutterRenderer.DrawBackground(graphics, rect);
             }
         }
         /// <summary>
@@ -552,7 +550,7 @@ namespace WellaFen.RennoVik.Utilities
             Rectangle plusminusBounds = bounds;
 
             // Treeview glyph size is 9x9
-            int offset = (int)Math.Round((float)(plusminusBounds.Height - 9) / 2F);
+            int offset = (int)Math.Round((plusminusBounds.Height - 9) / 2F);
             if (Application.RenderWithVisualStyles)
             {
                 VisualStyleRenderer renderer;
@@ -912,11 +910,11 @@ namespace WellaFen.RennoVik.Utilities
             // Alpha falls by the same amount the colour is lightened, clamped at zero. With
             // InnerReduce 150 an alpha of 190 becomes 40 and an alpha of 130 becomes 0. With 80,
             // an alpha of 130 becomes 50.
-            var transparency = overlayColor.A - value;
-            if (transparency < 0) transparency = 0;
+            var alpha = overlayColor.A - value;
+            if (alpha < 0) alpha = 0;
             // ControlPaint.Light takes a fraction, so the percentage is divided by 100. For
             // example, 150 becomes 1.5.
-            return Color.FromArgb(transparency, ControlPaint.Light(overlayColor, (float)value / 100));
+            return Color.FromArgb(alpha, ControlPaint.Light(overlayColor, (float)value / 100));
         }
         #endregion
         #region Managed properties

@@ -204,8 +204,7 @@ namespace WellaFen.RennoVik.Utilities
                 // menu.
                 for (int i = 0; i < toolStripItemCollection.Count; i++)
                 {
-                    ToolStripItem toolStripItem = toolStripItemCollection[i];
-                    toolStripItem.Width = width;
+                    toolStripItemCollection[i].Width = width;
                 }
 
                 //If the padding were already set, then their values would be jsut add
@@ -249,11 +248,11 @@ namespace WellaFen.RennoVik.Utilities
                 {
                     Size textSize =
                         TextRenderer.MeasureText(item.Text, item.Font);
-                    Size shortKeys = TextRenderer.MeasureText(ShortcutToText(menuItem.ShortcutKeys, menuItem.ShortcutKeyDisplayString), item.Font);
+                    Size shortcutSize = TextRenderer.MeasureText(ShortcutToText(menuItem.ShortcutKeys, menuItem.ShortcutKeyDisplayString), item.Font);
                     // Width reserves 29 px before the text, then the measured text and shortcut,
                     // the submenu arrow space (ArrowWidth, 18) and 5 px after. For text 60 and
                     // shortcut 40 wide this gives 29 + 60 + 40 + 18 + 5 = 152.
-                    itemWidth = 29 + textSize.Width + shortKeys.Width + ArrowWidth + 5;
+                    itemWidth = 29 + textSize.Width + shortcutSize.Width + ArrowWidth + 5;
 
                     // The item is never shorter than the list item height, even for small fonts.
                     item.Height = Math.Max(GraphicUtils.ListItemHeight, textSize.Height);
@@ -331,8 +330,7 @@ namespace WellaFen.RennoVik.Utilities
             }
 
             VisualStyleRenderer renderer = new VisualStyleRenderer(VisualStyleMenu.Background.Active);
-            Rectangle rectangle = new Rectangle(Point.Empty, e.ToolStrip.Size);
-            renderer.DrawBackground(e.Graphics, rectangle);
+            renderer.DrawBackground(e.Graphics, new Rectangle(Point.Empty, e.ToolStrip.Size));
         }
 
         /// <summary>
@@ -418,15 +416,15 @@ namespace WellaFen.RennoVik.Utilities
                     base.OnRenderButtonBackground(e);
                     return;
                 }
-                Rectangle rectangle2;
+                Rectangle highlightRect;
 
-                rectangle2 = new Rectangle(Point.Empty, e.Item.Size);
+                highlightRect = new Rectangle(Point.Empty, e.Item.Size);
                 // The highlight is inset 3 px on the left and 2 px on the right. An item 152 wide
                 // gets a background from X 3, 147 wide.
-                rectangle2.X += 3;
-                rectangle2.Width -= 5;
+                highlightRect.X += 3;
+                highlightRect.Width -= 5;
                 GraphicUtils.DrawVistaMenuBackground(
-                    e.Graphics, rectangle2, e.Item.Enabled, e.Item.Selected, false);
+                    e.Graphics, highlightRect, e.Item.Enabled, e.Item.Selected, false);
                 
             }
         }
@@ -475,11 +473,11 @@ namespace WellaFen.RennoVik.Utilities
                 {
                     renderer = new VisualStyleRenderer(VisualStyleMenu.PopupSubMenu.Disabled);
                 }
-                Rectangle set = e.ArrowRectangle;
+                Rectangle arrowRect = e.ArrowRectangle;
                 // Moves the arrow so its right edge sits 8 px inside the item's right edge. For an
                 // item 152 wide and an arrow 10 wide, X = 152 - 18 = 134.
-                set.X = e.Item.Width - (set.Width + 8);
-                renderer.DrawBackground(e.Graphics, set);
+                arrowRect.X = e.Item.Width - (arrowRect.Width + 8);
+                renderer.DrawBackground(e.Graphics, arrowRect);
                 return;
             }
 
