@@ -85,22 +85,22 @@ namespace WellaFen.RennoVik.Controls
                 {
                     if (region.Length != 0 && region.ShowInGutter)
                     {
-                        HexEditCellInfo point1 = dataSource.GetVisiblePointFromDataCellIndex(region.Offset);
+                        HexEditCellInfo firstCell = dataSource.GetVisiblePointFromDataCellIndex(region.Offset);
                         // Length - 1 is the region's last cell. Zero-length regions are skipped
                         // above, so this is never before Offset.
-                        HexEditCellInfo point2 = dataSource.GetVisiblePointFromDataCellIndex(region.Offset + region.Length - 1);
+                        HexEditCellInfo lastCell = dataSource.GetVisiblePointFromDataCellIndex(region.Offset + region.Length - 1);
 
                         Rectangle regionRect = gutter;
                         // Rows map to gutter pixels by percentage. With 1000 records and a 200 px
                         // gutter, rows 100..149 give 10% and 15%, so Y = 20 and height = 30 - 20 =
                         // 10.
-                        double offset = point1.Row * percentPerRecord;
-                        double lenght = (point2.Row + 1) * percentPerRecord;
+                        double startPercent = firstCell.Row * percentPerRecord;
+                        double endPercent = (lastCell.Row + 1) * percentPerRecord;
 
-                        regionRect.Y = Convert.ToInt32(pixelPercent * offset);
+                        regionRect.Y = Convert.ToInt32(pixelPercent * startPercent);
                         // Height never drops below 3 px, so small regions stay visible. One row of
                         // 1000 in 200 px would be 0.2 px.
-                        regionRect.Height = Math.Max(3, Convert.ToInt32(pixelPercent * lenght) - regionRect.Y);
+                        regionRect.Height = Math.Max(3, Convert.ToInt32(pixelPercent * endPercent) - regionRect.Y);
                         // Y was computed relative to the gutter and is shifted into control
                         // coordinates here.
                         regionRect.Offset(0, gutter.Y);
@@ -216,8 +216,8 @@ namespace WellaFen.RennoVik.Controls
                     {
                         // Alternating group columns use grey and dark blue, so neighbouring groups
                         // can be told apart.
-                        bool columnDividerStart = dataSource.GetGroupColumnFromVisibleColumn(col) % 2 == 0;
-                        if (columnDividerStart)
+                        bool isGray = dataSource.GetGroupColumnFromVisibleColumn(col) % 2 == 0;
+                        if (isGray)
                         {
                             foreColor = Color.Gray;
                         }
@@ -311,8 +311,8 @@ namespace WellaFen.RennoVik.Controls
                     // selection is empty, and not in the pane that holds keyboard focus. So they
                     // mark the focus cell in the inactive pane, or in both panes when the control
                     // is unfocused.
-                    bool drawCellFocus = (hexColumns == hexEdit.FocusedIsHex && focused || !selectionIsEmpty || focusCell.Row != row || focusCell.Column != col);
-                    if (!drawCellFocus) // if it is the focused cell
+                    bool skipCellFocus = (hexColumns == hexEdit.FocusedIsHex && focused || !selectionIsEmpty || focusCell.Row != row || focusCell.Column != col);
+                    if (!skipCellFocus) // if it is the focused cell
                     {
                         cache.Graphics.FillRectangle(cache.GetSolidBrush(Color.FromArgb(70, Color.Gray)), textCell);
                     }
@@ -321,7 +321,7 @@ namespace WellaFen.RennoVik.Controls
                     // readable under the shade and the rectangle stays on top.
                     cache.Graphics.DrawString(text, hexEdit.Font, cache.GetSolidBrush(foreColor), textCell, DrawTextFormat);
 
-                    if (!drawCellFocus) // if it is the focused cell
+                    if (!skipCellFocus) // if it is the focused cell
                     {
                         ControlPaint.DrawFocusRectangle(cache.Graphics, textCell);
                     }

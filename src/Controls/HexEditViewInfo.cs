@@ -326,12 +326,12 @@ namespace WellaFen.RennoVik.Controls
             {
                 using (var g = hexEditor.CreateGraphics())
                 {
-                    var string90 = "@0123456789_ABCDEFGHIJKLMNOPQRSTUVWXYZ-";
-                    charSize = TextRenderer.MeasureText(string90, hexEditor.Font);
+                    var sample = "@0123456789_ABCDEFGHIJKLMNOPQRSTUVWXYZ-";
+                    charSize = TextRenderer.MeasureText(sample, hexEditor.Font);
                     // The measured width is averaged over the 39 characters of the sample, so a
                     // measured width of 273 pixels gives 7 per character; integer division drops
                     // any remainder.
-                    charSize.Width /= string90.Length;
+                    charSize.Width /= sample.Length;
                 }
 
                 // Rows and the column header share one height: the text height plus 4.
@@ -683,11 +683,9 @@ namespace WellaFen.RennoVik.Controls
                     }
                 }
 
-                Rectangle itemCellsBounds = bounds;
-                hexColumns[i].CellsBounds = itemCellsBounds;
+                hexColumns[i].CellsBounds = bounds;
 
-                Rectangle itemBounds = bounds;
-                hexColumns[i].Bounds = itemBounds;
+                hexColumns[i].Bounds = bounds;
 
                 hexColumns[i].Caption = rect;
                 hexColumns[i].Text = i.ToString("X");
@@ -870,7 +868,7 @@ namespace WellaFen.RennoVik.Controls
             {
                 rectangle.Y = (int)headerY;
             }
-            if ((long)rectangle.Y + (long)rowHeight > int.MaxValue)
+            if ((long)rectangle.Y + rowHeight > int.MaxValue)
             {
                 rectangle.Height = int.MaxValue - rectangle.Y;
             }
@@ -1104,7 +1102,7 @@ namespace WellaFen.RennoVik.Controls
         /// <returns>Aligned and padded value</returns>
         public static long AlignValue(long value, int alignment)
         {
-            return (((value) + (alignment) - 1) / ((long)alignment) * ((long)alignment));
+            return (((value) + (alignment) - 1) / (alignment) * (alignment));
         }
 
         /// <summary>
@@ -1113,8 +1111,8 @@ namespace WellaFen.RennoVik.Controls
         /// <param name="newValue">New horizontally origin</param>
         public bool HorzScrollData(int newValue)
         {
-            int oldOrigin = System.Math.Max(0, newValue);
-            if (oldOrigin != this.originOfColumns)
+            int newOrigin = System.Math.Max(0, newValue);
+            if (newOrigin != this.originOfColumns)
             {
                 // Only negative values are clamped here; the upper limit is applied when Calculate
                 // rebuilds the columns.

@@ -15,7 +15,7 @@ namespace WellaFen.RennoVik.Controls
         private const int TextPadding = 2;
 
         private readonly IconCache iconCache;
-        private int hotIndex = -1;
+        private int hotIndex = NoMatches;
 
         public IconListBox()
         {
