@@ -59,26 +59,26 @@ namespace WellaFen.RennoVik.Utilities
         public static Icon ExtractIconFromFile(string strPath, bool large, int nIndex)
         {
             // A single slot is enough because only one icon is requested.
-            var retVal = new IntPtr[1];
+            var handles = new IntPtr[1];
 
             // Get a handle to the large or small icon associated with this executable 
             // https://learn.microsoft.com/en-us/windows/win32/api/shellapi/nf-shellapi-extracticonexw
             if (large)
             {
-                ExtractIconEx(strPath, nIndex, retVal, null, 1);
+                ExtractIconEx(strPath, nIndex, handles, null, 1);
             }
             else
             {
-                ExtractIconEx(strPath, nIndex, null, retVal, 1);
+                ExtractIconEx(strPath, nIndex, null, handles, 1);
             }
 
             try
             {
                 // A zero handle means the file has no icon at that index, so the caller gets null.
-                if (retVal[0] != IntPtr.Zero)
+                if (handles[0] != IntPtr.Zero)
                 {
                     // Build a managed Icon from the handle, we have to clone it because of Get/ReleaseHandle asymetry
-                    return (Icon)Icon.FromHandle(retVal[0]).Clone();
+                    return (Icon)Icon.FromHandle(handles[0]).Clone();
                 }
                 else
                 {
@@ -88,7 +88,7 @@ namespace WellaFen.RennoVik.Utilities
             finally
             {
                 // Destroy icon resource
-                foreach (var ico in retVal)
+                foreach (var ico in handles)
                 {
                     // Every handle received here is destroyed, even when Clone throws. The
                     // returned clone does not depend on it.

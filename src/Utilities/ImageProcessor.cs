@@ -52,19 +52,19 @@ namespace WellaFen.RennoVik.Utilities
                 }
             }
 
-            int i2 = 5;
+            int radio = 5;
             int TAMW = 100;
             // Starting at 5 and stopping 5 short of each edge keeps the window indices (i-5 to
             // i+4, j-5 to j+4) inside the image. The 5-pixel border is never written and stays
             // transparent black.
-            for (i = i2; i < use.Width - i2; i++)
+            for (i = radio; i < use.Width - radio; i++)
             {
-                for (j = i2; j < use.Height - i2; j++)
+                for (j = radio; j < use.Height - radio; j++)
                 {
                     promedio = 0;
-                    for (int x = i - i2; x < i + i2; x++)
+                    for (int x = i - radio; x < i + radio; x++)
                     {
-                        for (int y = j - i2; y < j + i2; y++)
+                        for (int y = j - radio; y < j + radio; y++)
                         {
                             promedio += Matriz[x, y];
                         }
@@ -72,9 +72,9 @@ namespace WellaFen.RennoVik.Utilities
                     int medLoc = Convert.ToInt32(Math.Abs(promedio / TAMW));
                     promedio = 0;
                     uint aux;
-                    for (int k = i - i2; k < i2 + i; k++)
+                    for (int k = i - radio; k < radio + i; k++)
                     {
-                        for (int q = j - i2; q < i2 + j; q++)
+                        for (int q = j - radio; q < radio + j; q++)
                         {
                             // The same unsigned wrap applies here, and the square still comes out
                             // right.
@@ -88,7 +88,6 @@ namespace WellaFen.RennoVik.Utilities
                     // above its local mean of 100 comes out as 115.
                     float A = Math.Max(varMuestLoc - varMuestral, 0);
                     float B = A / Math.Max(varMuestLoc, 1);
-                    Convert.ToInt32(Matriz[i, j] - medLoc);
                     float fin = (B * (Matriz[i, j] - medLoc));
                     int ajustado = medLoc + Convert.ToInt32(fin);
                     // With B between 0 and 1 the result lies between the local mean and the pixel.
@@ -104,15 +103,15 @@ namespace WellaFen.RennoVik.Utilities
         //Método que procesa la imagen mediante un Low Pass
         public static Bitmap LowPass(Bitmap use)
         {
-            int TAMFI = use.Width;
-            int TAMCO = use.Height;
+            int ANCHO = use.Width;
+            int ALTO = use.Height;
             int promedio = 0;
             // 3 x 3 box mean of the R channel. The outer one-pixel frame lacks a full
             // neighbourhood, so it is skipped and stays transparent black.
             Bitmap bitmap = new Bitmap(use.Width, use.Height);
-            for (int i = 1; i < TAMFI - 1; i++)
+            for (int i = 1; i < ANCHO - 1; i++)
             {
-                for (int j = 1; j < TAMCO - 1; j++)
+                for (int j = 1; j < ALTO - 1; j++)
                 {
                     Color PixelA = use.GetPixel(i - 1, j - 1);
                     Color PixelB = use.GetPixel(i - 1, j);
@@ -139,23 +138,23 @@ namespace WellaFen.RennoVik.Utilities
             // Local thresholding in 15 x 15 blocks; the blocks at the right and bottom edges are
             // cut to the image.
             Bitmap newBitmap = new Bitmap(use.Width, use.Height);
-            int suma1 = 15;
-            int suma2 = 15;
+            int anchoBloque = 15;
+            int altoBloque = 15;
             int j;
 
-            for (int k = 0; k < use.Width; k += suma1)
+            for (int k = 0; k < use.Width; k += anchoBloque)
             {
-                for (int i = 0; i < use.Height; i += suma2)
+                for (int i = 0; i < use.Height; i += altoBloque)
                 {
                     int promedio = 0;
                     int[] arreglo = new int[255];
                     int q = 0;
-                    for (int y = k; y < Math.Min(suma1 + k, use.Width); y++)
+                    for (int x = k; x < Math.Min(anchoBloque + k, use.Width); x++)
                     {
-                        for (j = i; j < Math.Min(suma2 + i, use.Height); j++)
+                        for (j = i; j < Math.Min(altoBloque + i, use.Height); j++)
                         {
-                            Color otroPixel = use.GetPixel(y, j);
-                            arreglo[q] = Convert.ToInt32(otroPixel.R);
+                            Color pixel = use.GetPixel(x, j);
+                            arreglo[q] = Convert.ToInt32(pixel.R);
                             q++;
                         }
                     }
@@ -167,20 +166,20 @@ namespace WellaFen.RennoVik.Utilities
                     // is divided by q. A block entirely at 200 gets a threshold of 200.
                     promedio = promedio / q;
 
-                    for (int y = k; y < Math.Min(suma1 + k, use.Width); y++)
+                    for (int x = k; x < Math.Min(anchoBloque + k, use.Width); x++)
                     {
-                        for (j = i; j < Math.Min(suma2 + i, use.Height); j++)
+                        for (j = i; j < Math.Min(altoBloque + i, use.Height); j++)
                         {
-                            Color nosePixel = use.GetPixel(y, j);
+                            Color pixel = use.GetPixel(x, j);
                             // Pixels brighter than the block threshold become black and the rest
                             // become white, so the output is inverted relative to intensity.
-                            if (promedio < Convert.ToInt32(nosePixel.R))
+                            if (promedio < Convert.ToInt32(pixel.R))
                             {
-                                newBitmap.SetPixel(y, j, Color.FromArgb(255, 0, 0, 0));
+                                newBitmap.SetPixel(x, j, Color.FromArgb(255, 0, 0, 0));
                             }
                             else
                             {
-                                newBitmap.SetPixel(y, j, Color.FromArgb(255, 255, 255, 255));
+                                newBitmap.SetPixel(x, j, Color.FromArgb(255, 255, 255, 255));
                             }
                         }
                     }
@@ -285,12 +284,12 @@ namespace WellaFen.RennoVik.Utilities
                         // Worked example: mean 120, variance 400 and R 140 give sqrt(100 * 400 /
                         // 400) = 10, so the output is 110. R 100 gives 90.
                         uint ajustado = Math.Min(A + Convert.ToUInt32(Math.Sqrt(B * ((Convert.ToUInt32(pixel.R) - medPond) * (Convert.ToUInt32(pixel.R) - medPond)) / varMuestral)), 255);
-                        bitMap.SetPixel(i, j, Color.FromArgb(255, Convert.ToInt32(ajustado), Convert.ToInt16(ajustado), Convert.ToInt16(ajustado)));
+                        bitMap.SetPixel(i, j, Color.FromArgb(255, Convert.ToInt32(ajustado), Convert.ToInt32(ajustado), Convert.ToInt32(ajustado)));
                     }
                     else
                     {
                         uint ajustado = A - Math.Min(A, Convert.ToUInt32(Math.Sqrt(B * ((Convert.ToUInt32(pixel.R) - medPond) * (Convert.ToUInt32(pixel.R) - medPond)) / varMuestral)));
-                        bitMap.SetPixel(i, j, Color.FromArgb(255, Convert.ToInt32(ajustado), Convert.ToInt16(ajustado), Convert.ToInt16(ajustado)));
+                        bitMap.SetPixel(i, j, Color.FromArgb(255, Convert.ToInt32(ajustado), Convert.ToInt32(ajustado), Convert.ToInt32(ajustado)));
 
                     }
                 }
@@ -603,19 +602,19 @@ namespace WellaFen.RennoVik.Utilities
         //Método que procesa la imagen mediante el filtro de Sobel
         public static Bitmap Sobel(Bitmap use)
         {
-            int TAMFI = use.Width;
-            int TAMCO = use.Height;
-            int promedio;
+            int ANCHO = use.Width;
+            int ALTO = use.Height;
+            int magnitud;
             int i, j;
             // Sobel edge magnitude: aux1 holds the horizontal gradient (column j+1 minus j-1),
             // aux2 holds the vertical one (row i+1 minus i-1), and aux holds their sum.
-            Bitmap aux = new Bitmap(TAMFI, TAMCO);
-            Bitmap aux1 = new Bitmap(TAMFI, TAMCO);
-            Bitmap aux2 = new Bitmap(TAMFI, TAMCO);
-            promedio = 0;
-            for (i = 1; i < TAMFI - 1; i++)
+            Bitmap aux = new Bitmap(ANCHO, ALTO);
+            Bitmap aux1 = new Bitmap(ANCHO, ALTO);
+            Bitmap aux2 = new Bitmap(ANCHO, ALTO);
+            magnitud = 0;
+            for (i = 1; i < ANCHO - 1; i++)
             {
-                for (j = 1; j < TAMCO - 1; j++)
+                for (j = 1; j < ALTO - 1; j++)
                 {
                     // Slots follow a 1-to-9 numbering of the 3 x 3 window read row by row (1
                     // top-left, 5 centre, 9 bottom-right). Slots the kernel does not use stay 0.
@@ -626,20 +625,20 @@ namespace WellaFen.RennoVik.Utilities
                     Ops1[6] = Convert.ToInt32(use.GetPixel(i, j + 1).R);
                     Ops1[7] = Convert.ToInt32(use.GetPixel(i + 1, j - 1).R);
                     Ops1[9] = Convert.ToInt32(use.GetPixel(i + 1, j + 1).R);
-                    promedio = Ops1[3] - Ops1[1] + 2 * Ops1[6] - 2 * Ops1[4] + Ops1[9] - Ops1[7];
+                    magnitud = Ops1[3] - Ops1[1] + 2 * Ops1[6] - 2 * Ops1[4] + Ops1[9] - Ops1[7];
                     // Worked example: a left column of 0 and a right column of 100 give 100 + 200
                     // + 100 = 400. Magnitudes above 255 are written as 255.
-                    promedio = Math.Min(Math.Abs(promedio), 255);
-                    if (promedio <= 255)
+                    magnitud = Math.Min(Math.Abs(magnitud), 255);
+                    if (magnitud <= 255)
                     {
-                        aux1.SetPixel(i, j, Color.FromArgb(255, promedio, promedio, promedio));
+                        aux1.SetPixel(i, j, Color.FromArgb(255, magnitud, magnitud, magnitud));
                     }
                 }
             }
-            promedio = 0;
-            for (i = 1; i < TAMFI - 1; i++)
+            magnitud = 0;
+            for (i = 1; i < ANCHO - 1; i++)
             {
-                for (j = 1; j < TAMCO - 1; j++)
+                for (j = 1; j < ALTO - 1; j++)
                 {
                     int[] Ops2 = new int[10];
                     Ops2[1] = Convert.ToInt32(use.GetPixel(i - 1, j - 1).R);
@@ -648,27 +647,27 @@ namespace WellaFen.RennoVik.Utilities
                     Ops2[8] = Convert.ToInt32(use.GetPixel(i + 1, j).R);
                     Ops2[7] = Convert.ToInt32(use.GetPixel(i + 1, j - 1).R);
                     Ops2[9] = Convert.ToInt32(use.GetPixel(i + 1, j + 1).R);
-                    promedio = Ops2[7] - Ops2[1] + 2 * Ops2[8] - 2 * Ops2[2] + Ops2[9] - Ops2[3];
-                    promedio = Math.Min(Math.Abs(promedio), 255);
-                    if (promedio <= 255)
+                    magnitud = Ops2[7] - Ops2[1] + 2 * Ops2[8] - 2 * Ops2[2] + Ops2[9] - Ops2[3];
+                    magnitud = Math.Min(Math.Abs(magnitud), 255);
+                    if (magnitud <= 255)
                     {
-                        aux2.SetPixel(i, j, Color.FromArgb(255, promedio, promedio, promedio));
+                        aux2.SetPixel(i, j, Color.FromArgb(255, magnitud, magnitud, magnitud));
                     }
                 }
             }
-            promedio = 0;
-            for (i = 0; i < TAMFI; i++)
+            magnitud = 0;
+            for (i = 0; i < ANCHO; i++)
             {
-                for (j = 0; j < TAMCO; j++)
+                for (j = 0; j < ALTO; j++)
                 {
                     Color pixel2 = aux2.GetPixel(i, j);
                     Color pixel1 = aux1.GetPixel(i, j);
                     // Pixels left unwritten in aux1 or aux2, the one-pixel frame, contribute 0 here.
                     // Sums above 255 are written as 255.
-                    promedio = Math.Min(Convert.ToInt32(pixel2.R) + Convert.ToInt32(pixel1.R), 255);
-                    if (promedio <= 255)
+                    magnitud = Math.Min(Convert.ToInt32(pixel2.R) + Convert.ToInt32(pixel1.R), 255);
+                    if (magnitud <= 255)
                     {
-                        aux.SetPixel(i, j, Color.FromArgb(255, promedio, promedio, promedio));
+                        aux.SetPixel(i, j, Color.FromArgb(255, magnitud, magnitud, magnitud));
                     }
                 }
             }
