@@ -636,11 +636,11 @@ namespace WellaFen.RennoVik.Utilities.Win32
         ///   <param name="hdc">
         ///   Handle to the device context.
         ///   </param>
-        ///   <param name="intPtr">
+        ///   <param name="hrgn">
         ///   A handle to the region to be selected.
         ///   </param>
         [DllImport("gdi32.dll", SetLastError = true, ExactSpelling = true)]
-        public static extern void SelectClipRgn(IntPtr hdc, IntPtr intPtr);
+        public static extern void SelectClipRgn(IntPtr hdc, IntPtr hrgn);
 
         ///   <summary>
         ///   Draws formatted text in the specified rectangle. It formats the text according to the specified method (expanding tabs, justifying characters, breaking lines, and so forth).

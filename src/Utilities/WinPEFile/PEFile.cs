@@ -106,7 +106,7 @@ namespace WellaFen.RennoVik.Utilities.WinPEFile
                     this.ValidateSectionHeaders(sectionHeaders);
                     Array.Sort(sectionHeaders, this.SortHeadersBySequence); // The section are not required in VA, so we must perform at least a minimal ordering here.
 
-                    int fullHeaderSizeXXX = 0;
+                    int commentSize = 0;
                     // The comment area extend from the headers, to the start of the first block of data.
                     for (int i = 0; i < sectionHeaders.Length; i++)
                     {
@@ -115,11 +115,11 @@ namespace WellaFen.RennoVik.Utilities.WinPEFile
                         // 0x1F8 with the first raw data at 0x400 gives a 0x208-byte comment.
                         if (sectionHeaders[i].PointerToRawData != 0)
                         {
-                            fullHeaderSizeXXX = sectionHeaders[i].PointerToRawData - (int)reader.BaseStream.Position;
+                            commentSize = sectionHeaders[i].PointerToRawData - (int)reader.BaseStream.Position;
                             break;
                         }
                     }
-                    this.commentBlock = new UserDataBlock("Comment", reader, fullHeaderSizeXXX);
+                    this.commentBlock = new UserDataBlock("Comment", reader, commentSize);
                     // Lets any growth of the comment be checked against the 4096-byte header
                     // limit.
                     this.commentBlock.Data.SizeChanging += this.CommentBlock_SizeChanging;
@@ -228,9 +228,9 @@ namespace WellaFen.RennoVik.Utilities.WinPEFile
                         var rvaPadding = dir.VirtualAddress - sectionData.SectionHeader.VirtualAddress;
 
                         // The VirtualSize of the section, de facto does not include the padding.
-                        var alignedVirtualAddress = WinPEUtilities.AlignValue(sectionData.SectionHeader.VirtualSize, sectionAlignment);
+                        var alignedVirtualSize = WinPEUtilities.AlignValue(sectionData.SectionHeader.VirtualSize, sectionAlignment);
 
-                        var contentOverfow = Math.Max(0, dir.Size - (alignedVirtualAddress - rvaPadding));
+                        var contentOverfow = Math.Max(0, dir.Size - (alignedVirtualSize - rvaPadding));
                         if (contentOverfow > 0)
                         {
                             throw new Exception(string.Format("The directory '{0}' overrun the source section '{1}' raw data (padding ignored).", dir.Description, sectionData.SectionHeader.Name));
