@@ -82,8 +82,7 @@ namespace WellaFen.RennoVik.Classes
                 args = string.Format(@"/n,/e,""{0}""", path);
             }
 
-            bool retVal = ShellExec(owner, "explorer.exe", args);
-            return retVal;
+            return ShellExec(owner, "explorer.exe", args);
         }
 
         public static bool IsUrl(string fileName, out string protocol)

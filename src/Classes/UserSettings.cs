@@ -25,8 +25,7 @@ namespace WellaFen.RennoVik.Classes
             // and SetProperty and AddSaveDelegate throw ApplicationException on this instance.
             string configFileName = Application.ExecutablePath;
             System.Configuration.Configuration configuration = ConfigurationManager.OpenExeConfiguration(configFileName);
-            UserSettings us = new UserSettings(configuration, null, true);
-            return us;
+            return new UserSettings(configuration, null, true);
         }
 
         /// <summary>
@@ -108,8 +107,7 @@ namespace WellaFen.RennoVik.Classes
         {
             // The new instance holds edits in its own editedProperties until Save writes them.
             // Reads fall back to the same configuration as this instance.
-            UserSettings us = new UserSettings(configuration, this, false);
-            return us;
+            return new UserSettings(configuration, this, false);
         }
 
         /// <summary>

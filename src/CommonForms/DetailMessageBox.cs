@@ -112,43 +112,43 @@ namespace WellaFen.RennoVik.CommonForms
 
         private void AddButton(Graphics gr, int maxWidth, ExceptionMessageBoxButton button, string text)
         {
-            Button obj = null;
+            Button newButton = null;
 
             if (button!=ExceptionMessageBoxButton.None)
             {
-                obj = new Button();
+                newButton = new Button();
                 // Height is fixed before Top is computed below, which centres the button
                 // vertically. With a 50 px panel and no bottom padding, Top = 25 - 13 = 12.
-                obj.Height = 26;
+                newButton.Height = 26;
 
                 // Without a Graphics or text the button keeps its default width.
                 if (gr!=null && text!=null)
                 {
                     Size textSize = TextRenderer.MeasureText(
-                        gr, text, obj.Font, obj.ClientSize, TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
+                        gr, text, newButton.Font, newButton.ClientSize, TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
 
                     // Width is the text width plus 12, at least 80 and at most maxWidth. Text of
                     // 50 px gives 80, 100 gives 112, and 400 with maxWidth 320 gives 320.
-                    obj.Width = Math.Min(Math.Max(textSize.Width + 12, 80), maxWidth);
+                    newButton.Width = Math.Min(Math.Max(textSize.Width + 12, 80), maxWidth);
                 }
 
                 // posicion izquierda
-                obj.Left = totalButtonWidth;
+                newButton.Left = totalButtonWidth;
                 // posicion arriba
-                obj.Top = (pnlButtonContainer.Height + Padding.Bottom) / 2 - obj.Height / 2;
+                newButton.Top = (pnlButtonContainer.Height + Padding.Bottom) / 2 - newButton.Height / 2;
 
                 // anclar arriba y izquierda
-                obj.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+                newButton.Anchor = AnchorStyles.Top | AnchorStyles.Left;
                 
-                pnlButtonContainer.Controls.Add(obj);
+                pnlButtonContainer.Controls.Add(newButton);
 
                 // Buttons run left to right with a 2 px gap; the running total also feeds the form
                 // width in OnLoad.
-                totalButtonWidth += obj.Width + 2;
+                totalButtonWidth += newButton.Width + 2;
 
-                obj.Text = text;
-                obj.Tag = button;
-                obj.Click += new EventHandler(OnButton_Click);
+                newButton.Text = text;
+                newButton.Tag = button;
+                newButton.Click += new EventHandler(OnButton_Click);
             }
 
             // Every call overwrites defaultButton, so after SetButtonText the default is the last
@@ -156,19 +156,19 @@ namespace WellaFen.RennoVik.CommonForms
             defaultButton = button;
             // Dictionary.Add throws on a repeated key, and SetButtonText clears only the panel.
             // Each button key can therefore be added only once per instance.
-            buttons.Add(button, obj);
+            buttons.Add(button, newButton);
         }
 
         public void SetButtonText(string textButton1)
         {
-            using (Graphics grButton1 = CreateGraphics())
+            using (Graphics grButton = CreateGraphics())
             {
                 pnlButtonContainer.Controls.Clear();
                 totalButtonWidth = 0;
                 // A third of the screen width is shared among the buttons: 640 px for one button
                 // on a 1920 px screen.
                 int maxWidth = Screen.GetBounds(this).Width / 3;
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button1, textButton1);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button1, textButton1);
             }
         }
 
@@ -199,47 +199,47 @@ namespace WellaFen.RennoVik.CommonForms
 
         public void SetButtonText(string textButton1, string textButton2, string textButton3, string textButton4)
         {
-            using (Graphics grButton1 = CreateGraphics())
+            using (Graphics grButton = CreateGraphics())
             {
                 pnlButtonContainer.Controls.Clear();
                 totalButtonWidth = 0;
                 int maxWidth = Screen.GetBounds(this).Width / 3 / 4;
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button1, textButton1);
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button2, textButton2);
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button3, textButton3);
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button4, textButton4);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button1, textButton1);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button2, textButton2);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button3, textButton3);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button4, textButton4);
             }
         }
 
         public void SetButtonText(string textButton1, string textButton2, string textButton3, string textButton4, string textButton5)
         {
-            using (Graphics grButton1 = CreateGraphics())
+            using (Graphics grButton = CreateGraphics())
             {
                 pnlButtonContainer.Controls.Clear();
                 totalButtonWidth = 0;
                 int maxWidth = Screen.GetBounds(this).Width / 3 / 5;
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button1, textButton1);
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button2, textButton2);
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button3, textButton3);
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button4, textButton4);
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button5, textButton5);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button1, textButton1);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button2, textButton2);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button3, textButton3);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button4, textButton4);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button5, textButton5);
             }
         }
 
         public void SetButtonText(string textButton1, string textButton2, string textButton3, string textButton4, string textButton5, string textButton6)
         {
-            using (Graphics grButton1 = CreateGraphics())
+            using (Graphics grButton = CreateGraphics())
             {
                 pnlButtonContainer.Controls.Clear();
                 totalButtonWidth = 0;
                 // On a 1920 px screen each of six buttons gets at most 106 px.
                 int maxWidth = Screen.GetBounds(this).Width / 3 / 6;
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button1, textButton1);
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button2, textButton2);
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button3, textButton3);
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button4, textButton4);
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button5, textButton5);
-                AddButton(grButton1, maxWidth, ExceptionMessageBoxButton.Button6, textButton6);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button1, textButton1);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button2, textButton2);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button3, textButton3);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button4, textButton4);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button5, textButton5);
+                AddButton(grButton, maxWidth, ExceptionMessageBoxButton.Button6, textButton6);
             }
         }
 
@@ -286,7 +286,7 @@ namespace WellaFen.RennoVik.CommonForms
             // with three boxes each is capped at 270.
             int detailsMaxHeight = screenRect.Height * 3 / 4;
             int maxTextWidth = 0;
-            int visibleDetailsCount = 0;
+            int visibleTextBoxCount = 0;
             int currentTextWidth;
 
             using (Graphics gr = this.CreateGraphics())
@@ -311,7 +311,7 @@ namespace WellaFen.RennoVik.CommonForms
 
                         // Rounds the measured height to the nearest pixel.
                         txtDetails.ClientSize = new Size(clientSize.Width, (int)(textSize.Height + 0.5));
-                        visibleDetailsCount += 1;
+                        visibleTextBoxCount += 1;
 
                         // Includes the control's Left, so indented detail levels count their
                         // indent.
@@ -323,17 +323,16 @@ namespace WellaFen.RennoVik.CommonForms
 
             // The field keeps one less than the number of visible rich text boxes; tlpPanel_Paint
             // draws detail borders only when it is above 1.
-            this.visibleDetailsCount = visibleDetailsCount - 1;
+            this.visibleDetailsCount = visibleTextBoxCount - 1;
 
             // redimensiono todos los detailstext boxes para que todos tengan el mismo tamaño
-            int availableHeightEachTextBox = detailsMaxHeight / visibleDetailsCount;
+            int availableHeightEachTextBox = detailsMaxHeight / visibleTextBoxCount;
 
             foreach (Control ctrl in tlpPanel.Controls)
             {
                 if (ctrl.Visible && ctrl is RichTextBox && ctrl.Height > availableHeightEachTextBox)
                 {
-                    RichTextBox txtDetails = (RichTextBox)ctrl;
-                    txtDetails.Height = availableHeightEachTextBox;
+                    ctrl.Height = availableHeightEachTextBox;
                 }
             }
 

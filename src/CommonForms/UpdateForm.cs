@@ -256,8 +256,7 @@ namespace WellaFen.RennoVik.CommonForms
 		{
 			const string regKey = "";
 			const string regValue = "LastCheckUpdate";
-			DateTime lastAutoUpdate = DateTime.Now;
-			lastAutoUpdate = DateTime.FromBinary((long)AppSettings.GetRegistryValue(regKey, regValue, DateTime.MinValue.ToBinary()));
+			DateTime lastAutoUpdate = DateTime.FromBinary((long)AppSettings.GetRegistryValue(regKey, regValue, DateTime.MinValue.ToBinary()));
 
 			if ((DateTime.Now - lastAutoUpdate).TotalDays > 8) { return true; }
 			else { return false; }
@@ -411,8 +410,7 @@ namespace WellaFen.RennoVik.CommonForms
 					//Wrap with reader to get text
 					using (StreamReader responseReader = new StreamReader(responseStream))
 					{
-						string response = responseReader.ReadToEnd();
-						return response;
+						return responseReader.ReadToEnd();
 					}
 				}
 				finally
@@ -461,8 +459,7 @@ namespace WellaFen.RennoVik.CommonForms
 				btnNow.Visible = false;
 			}
 			finally { ResumeLayout(); }
-			int newHeight = Height;
-			Top = Top - ((newHeight - originalHeight) / 2);
+			Top = Top - ((Height - originalHeight) / 2);
 
 			downloader.RunWorkerAsync();
 		}

@@ -44,7 +44,7 @@ namespace WellaFen.RennoVik.Classes.Formatters
         {
             get
             {
-                return 4;
+                return sizeof(Int32);
             }
         }
 
