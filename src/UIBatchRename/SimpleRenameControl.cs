@@ -418,15 +418,15 @@ namespace WellaFen.RennoVik.UIBatchRename
         /// This clamps a value into the given control's Minimum..Maximum range and is used for all
         /// three position and count boxes.
         /// </summary>
-        private static decimal ValidateRange(NumericUpDown nupRemoveCharsCount, decimal value)
+        private static decimal ValidateRange(NumericUpDown numericUpDown, decimal value)
         {
-            if (value < nupRemoveCharsCount.Minimum)
+            if (value < numericUpDown.Minimum)
             {
-                value = nupRemoveCharsCount.Minimum;
+                value = numericUpDown.Minimum;
             }
-            else if (value > nupRemoveCharsCount.Maximum)
+            else if (value > numericUpDown.Maximum)
             {
-                value = nupRemoveCharsCount.Maximum;
+                value = numericUpDown.Maximum;
             }
             return value;
         }

@@ -68,14 +68,14 @@ namespace WellaFen.RennoVik.UIHexEdit
         private void LoadSettings()
         {
             // Any stored value other than 1 or 2 leaves the designer default, Beginning of File.
-            int mode = (int)AppSettings.GetRegistryValue("HexEdit\\Goto", "Mode", (int)0);
+            int mode = (int)AppSettings.GetRegistryValue("HexEdit\\Goto", "Mode", 0);
             if (mode == 1) rbCurrent.Checked = true;
             else if (mode == 2) rbEndOfFile.Checked = true;
             // The hex mode is restored before the text is assigned, so the stored text is put into
             // a box already using the hex formatter.
-            int offsetKind = (int)AppSettings.GetRegistryValue("HexEdit\\Goto", "OffsetKind", (int)0);
+            int offsetKind = (int)AppSettings.GetRegistryValue("HexEdit\\Goto", "OffsetKind", 0);
             if (offsetKind == 1) rbHex.Checked = true;
-            txtOffset.Text = (string)AppSettings.GetRegistryValue("HexEdit\\Goto", "Offset", (string)string.Empty);
+            txtOffset.Text = (string)AppSettings.GetRegistryValue("HexEdit\\Goto", "Offset", string.Empty);
         }
 
         /// <summary>

@@ -163,7 +163,7 @@ namespace WellaFen.RennoVik.UIHexEdit
         {
             // Centres the bar on its owner, then moves it off the selection, before it is first
             // shown.
-            MoveWayFromSelection(true);
+            MoveAwayFromSelection(true);
             base.OnLoad(e);
         }
 
@@ -252,14 +252,14 @@ namespace WellaFen.RennoVik.UIHexEdit
             // Called when a search step finishes. It re-enables the buttons and moves the bar away
             // from the new selection.
             EnableControls(true);
-            MoveWayFromSelection(false);
+            MoveAwayFromSelection(false);
         }
 
         /// <summary>
         /// Moves the way from selection.
         /// </summary>
         /// <param name="centerParent">if set to <c>true</c> [center parent].</param>
-        private void MoveWayFromSelection(bool centerParent)
+        private void MoveAwayFromSelection(bool centerParent)
         {
             Point location = Location;
             if (centerParent && this.Owner != null)
@@ -273,14 +273,14 @@ namespace WellaFen.RennoVik.UIHexEdit
             // The selection rectangle is in the hex editor's client coordinates. It is converted
             // to screen coordinates so it can be compared with this form's Location.
             Rectangle bufferRectangle = di.HexEdit.GetBufferRectangle(di.HexEdit.SelectionStart, di.HexEdit.SelectionEnd);
-            Rectangle hexEditRectangle = di.HexEdit.RectangleToScreen(bufferRectangle);
+            Rectangle selectionRectangle = di.HexEdit.RectangleToScreen(bufferRectangle);
             Rectangle rect = new Rectangle(location, this.Size);
             // If the bar would cover the selection, only Y changes, so the bar sits above the
             // selection with a 25-pixel gap. Example: a selection top of 500 and a bar height of
             // 90 give Y = 385.
-            if (hexEditRectangle.IntersectsWith(rect))
+            if (selectionRectangle.IntersectsWith(rect))
             {
-                location.Y = hexEditRectangle.Top - (Height + 25);
+                location.Y = selectionRectangle.Top - (Height + 25);
             }
             Location = location;
         }

@@ -33,7 +33,7 @@ namespace WellaFen.RennoVik.UIPackToFolder
         {
             InitializeComponent();
             this.eventQuestion = new AutoResetEvent(false);
-            this.pbxLogo.Image = (Image)GetImage(48, this.ImageID, true);
+            this.pbxLogo.Image = GetImage(48, this.ImageID, true);
         }
 
         public override int ImageID
@@ -68,7 +68,7 @@ namespace WellaFen.RennoVik.UIPackToFolder
         /// <summary>
         /// Same handshake as OnMoveError, for a target that already exists.
         /// </summary>
-        private void OverwriteAllFiles(FileExistsArgs args)
+        private void OnFileExists(FileExistsArgs args)
         {
             this.worker.ReportProgress(-1, args);
             eventQuestion.WaitOne();
@@ -76,7 +76,7 @@ namespace WellaFen.RennoVik.UIPackToFolder
 
         private void btnContinue_Click(object sender, EventArgs e)
         {
-            this.newFolder = txtName.Text.ToString();
+            this.newFolder = txtName.Text;
 
             if (string.IsNullOrEmpty(this.newFolder))
             {
@@ -92,15 +92,15 @@ namespace WellaFen.RennoVik.UIPackToFolder
 
             // An existing folder with this name may be reused after confirmation, so items are
             // merged into it. A file with the name blocks the move.
-            string test = Path.Combine(this.baseFolder, this.newFolder);
+            string toFolder = Path.Combine(this.baseFolder, this.newFolder);
 
-            if (File.Exists(test))
+            if (File.Exists(toFolder))
             {
                 UIMessages.ShowWarning(this.Text, "A file with that name already exists.");
                 return;
             }
 
-            if (Directory.Exists(test))
+            if (Directory.Exists(toFolder))
             {
                 if (!UIMessages.ShowYesNoWarning(this.Text, "A folder with that name already exists. Do you wish to continue anyway?"))
                 {
@@ -145,7 +145,7 @@ namespace WellaFen.RennoVik.UIPackToFolder
                 // the file move. Its errors are raised through OnMoveError.
                 if (Directory.Exists(source))
                 {
-                    CancelBoolean moveResult = IOUtils.MoveFolder(source, target, true, null, this.OverwriteAllFiles, this.OnMoveError, ref faFolderAction);
+                    CancelBoolean moveResult = IOUtils.MoveFolder(source, target, true, null, this.OnFileExists, this.OnMoveError, ref faFolderAction);
 
                     // Any result other than True stops the whole batch and leaves the remaining
                     // items in place. DoWork still returns normally, so the form closes.
@@ -156,7 +156,7 @@ namespace WellaFen.RennoVik.UIPackToFolder
                 }
                 else
                 {
-                    CancelBoolean moveResult = IOUtils.MoveFile(source, target, null, this.OverwriteAllFiles, this.OnMoveError, ref faAction);
+                    CancelBoolean moveResult = IOUtils.MoveFile(source, target, null, this.OnFileExists, this.OnMoveError, ref faAction);
 
                     if (moveResult != CancelBoolean.True)
                     {
@@ -218,7 +218,7 @@ namespace WellaFen.RennoVik.UIPackToFolder
                     {
                         using (ConfirmOperationForm cOp = new ConfirmOperationForm())
                         {
-                            cOp.pbxIcon.Image = (Image)SysIconExtractor.GetBitmap(eArgs.IsDirectory, true, eArgs.TargetPath);
+                            cOp.pbxIcon.Image = SysIconExtractor.GetBitmap(eArgs.IsDirectory, true, eArgs.TargetPath);
                             cOp.Text = "File/Folder Exists";
 
                             if (eArgs.IsDirectory)
