@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Diagnostics;
 using System.Text;
 using System.Windows.Forms;
 using WellaFen.RennoVik.Utilities;
